@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class FoodScript : MonoBehaviour
+{
+	void OnTriggerEnter2D(Collider2D collider)
+	{
+		ShotScript shot = collider.gameObject.GetComponent<ShotScript> ();
+		if (shot != null) {
+			transform.rotation = Quaternion.Euler (0, 0, Random.Range (-90, 90));
+			GetComponent<SpriteRenderer> ().sortingOrder = 10;
+			gameObject.layer = 10;
+			GetComponent<Collider2D> ().isTrigger = false;
+			GetComponent<Rigidbody2D> ().gravityScale = 1;
+		}
+		ShotWeapon sight = collider.gameObject.GetComponent<ShotWeapon> ();
+		if (sight != null) {
+			transform.rotation = Quaternion.Euler (0, 0, Random.Range (-90, 90));
+			GetComponent<SpriteRenderer> ().sortingOrder = 10;
+			gameObject.layer = 10;
+			GetComponent<Collider2D> ().isTrigger = false;
+			GetComponent<Rigidbody2D> ().gravityScale = 1;
+		}
+	}
+}

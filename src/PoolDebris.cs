@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class PoolDebris: MonoBehaviour {
+
+	public static PoolDebris debris;
+	public GameObject pool;
+	GameObject part;
+	int unit;
+	Stack<GameObject> set = new Stack<GameObject>();
+	int total = 20;
+	
+	//===========================================
+	void Awake() {
+
+		set.Clear();
+		debris = GetComponent<PoolDebris>();
+	}
+	
+	//===========================================
+	void Start () {
+		
+		for(int i = 0;i < 20; i++) {
+			
+			part = (GameObject)Instantiate(pool);
+			part.transform.parent = transform;
+			set.Push(part.gameObject);
+			part.SetActive(false);
+		}
+	}
+	
+	//===========================================
+	public void Add (Vector3 position, Quaternion rotation) {
+		
+		unit += 1;
+		
+		if(unit > total) {
+			
+			total = unit;
+			part = (GameObject)Instantiate(pool);
+			part.transform.parent = transform;
+			set.Push(part.gameObject);
+			part.SetActive(false);
+		}
+		
+		part = set.Pop();
+		part.transform.position = position;
+		part.transform.rotation = rotation;
+		part.SetActive(true);
+		
+	}
+	
+	//===========================================
+	public void Replace(GameObject _part){
+		
+		unit -= 1;
+		set.Push(_part);
+		_part.SetActive(false);
+		
+	}
+}

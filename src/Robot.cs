@@ -1,0 +1,13 @@
+/*
+ * Writes CarForce from the SetPart0 level: force at 1, double force at 2, and 0 otherwise.
+ */
+using UnityEngine;
+public class Robot : MonoBehaviour {
+public int force;
+void Start () {
+int a=PlayerPrefs.GetInt("SetPart0");
+if(a==1)PlayerPrefs.SetInt("CarForce",force);
+else if(a==2)PlayerPrefs.SetInt("CarForce",force*2);
+else PlayerPrefs.SetInt("CarForce",0);
+}
+}
