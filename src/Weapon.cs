@@ -90,6 +90,34 @@ public class Weapon : MonoBehaviour
 
     //============================
 
+    public void Attack()
+    {
+        if (attack)
+        {
+            attack = false;
+            StartCoroutine(Rate());
+
+            if (flag)
+            {
+                if (bullet[num - 3] > 0)
+                {
+                    bullet[num - 3] = Mathf.Clamp(bullet[num - 3] - shot, 0, bullet[num - 3]);
+                    bulletShow.text = bullet[num - 3].ToString();
+                    animator.SetTrigger("attack");
+                    StartCoroutine(SlowUpdate());
+                }
+            }
+
+            else
+            {
+                AudioSource.PlayClipAtPoint(sound[_sound], transform.position);
+                animator.SetTrigger("attack");
+            }
+        }
+    }
+
+    //============================
+
     public void Dead () 
     {
         handR.SetActive(true);
