@@ -61,6 +61,7 @@ public class UnityAdsMoney : MonoBehaviour
 
         else if(!flag)
         {
+            flag = true;
             StartCoroutine(Repeat());
         }
 
@@ -87,6 +88,7 @@ public class UnityAdsMoney : MonoBehaviour
     IEnumerator Repeat () 
     {
         yield return new WaitForSeconds(0.1f);
+        flag = false;
         num++; 
         if (num < 10)
         {
