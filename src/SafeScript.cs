@@ -1,10 +1,10 @@
 /*
- * Shows the saved "Safe1" value added to itself in the Text.
+ * Shows the rescued count, the saved "Safe1" and "Safe2" values added, in the Text.
  */
 using UnityEngine;
 using UnityEngine.UI;
 public class SafeScript : MonoBehaviour {
 void Start () {
-GetComponent<Text>().text=(PlayerPrefs.GetInt("Safe1")+PlayerPrefs.GetInt("Safe1")).ToString();
+GetComponent<Text>().text=(PlayerPrefs.GetInt("Safe1")+PlayerPrefs.GetInt("Safe2")).ToString();
 }
 }

@@ -1,6 +1,6 @@
 /*
- * At start, picks the Text from txt by the saved "Lang" index; TxtEn and TxtRu both set the given
- * text directly.
+ * At start, picks the Text from txt by the saved "Lang" index; TxtEn sets the given text only when
+ * "Lang" is 0, TxtRu only when it is 1.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,9 +10,9 @@ void Start () {
 GetComponent<Text>().text=txt[PlayerPrefs.GetInt("Lang")];
 }
 public void TxtEn (string _txt) {
-GetComponent<Text>().text=_txt;
+if(PlayerPrefs.GetInt("Lang")==0)GetComponent<Text>().text=_txt;
 }
 public void TxtRu (string _txt) {
-GetComponent<Text>().text=_txt;
+if(PlayerPrefs.GetInt("Lang")==1)GetComponent<Text>().text=_txt;
 }
 }
