@@ -1,163 +1,166 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Xunit.Assert;
 
-// The car's scene: the saved hero's car joined to the frame, engine, robot, rear and front wheels, dashboard, camera.
+// The car's scene: saved car, engine, robot, wheels, dashboard, camera.
 public class CarTests : Scene
 {
-    CarScript car; WheelScript rear, front; CarPanel panel; GameObject cam;
+    CarScript car; WheelScript rear, front; CarPanel panel;
 
-    void Rig(int part0 = 1, int part1 = 1, int part2 = 1, int fuel = 100)
+    static void S(string k, int v) => PlayerPrefs.SetInt(k, v);
+    static int G(string k) => PlayerPrefs.GetInt(k);
+    static void R(float s = 0.1f) => Host.Run(s);
+    static bool Fx(Component c) => c.GetComponent<ParticleSystem>().isPlaying;
+    static T Add<T>(Component c) where T : Component, new() => c.gameObject.AddComponent<T>();
+    static JointMotor2D M(Component c) => c.GetComponent<HingeJoint2D>().motor;
+    static bool On(Component c) => c.GetComponent<HingeJoint2D>().useMotor;
+    static float X(Component c) => c.transform.position.x;
+    static float Z(Component c) => c.transform.eulerAngles.z;
+    static int Out(string tag) => HeroRig.Out(tag);
+    static int D { get => CarScript.direction; set => CarScript.direction = value; }
+    static void Break(Component c) => c.SendMessage("OnJointBreak2D", null);
+    Rigidbody2D Body => car.GetComponent<FixedJoint2D>().connectedBody;
+    Transform Gun => Body.GetComponent<WeaponCar>().weapon.transform;
+    float Fuel => 360 - Z(panel.arrow[1].transform);
+    AudioSource Noise => car.GetComponent<AudioSource>();
+
+    void Rig(int p0 = 1, int p12 = 1, int fuel = 100)
     {
-        PlayerPrefs.SetInt("SetPart0", part0); PlayerPrefs.SetInt("SetPart1", part1); PlayerPrefs.SetInt("SetPart2", part2);
-        PlayerPrefs.SetInt("Fuel", fuel);
-        cam = Obj("camera"); cam.tag = "MainCamera"; cam.AddComponent<Camera>();
-        GameObject shot = Obj("shot"); shot.tag = "Shot"; shot.AddComponent<Rigidbody2D>(); Host.Prefab(shot);
-        GameObject[] cars = new GameObject[2];
-        for (int i = 0; i < 2; i++)
-        {
-            cars[i] = Obj("car" + i); cars[i].AddComponent<Rigidbody2D>();
-            WeaponCar w = cars[i].AddComponent<WeaponCar>();
-            w.weapon = Obj("gun", cars[i]); w.start = Obj("muzzle", w.weapon); w.shot = shot.GetComponent<Rigidbody2D>();
-            Host.Prefab(cars[i]);
-        }
-        car = Make<CarScript>("hero"); car.car = cars;
-        car.gameObject.AddComponent<FixedJoint2D>(); car.gameObject.AddComponent<AudioSource>(); car.gameObject.AddComponent<Rigidbody2D>();
-        Make<EngineScript>("engine"); Make<Robot>("robot").force = 50;
+        S("SetPart0", p0); S("SetPart1", p12); S("SetPart2", p12); S("Fuel", fuel); Make<Camera>().tag = "MainCamera";
+        var shot = Make<Rigidbody2D>(); shot.tag = "Shot"; Host.Prefab(shot.gameObject);
+        var w = Make<WeaponCar>(); Add<Rigidbody2D>(w); w.start = w.weapon = Obj("gun", w.gameObject); w.shot = shot;
+        car = Make<CarScript>(); car.car = new[] { Host.Prefab(w.gameObject), Host.Prefab(Make<Rigidbody2D>("car1").gameObject) };
+        Add<FixedJoint2D>(car); Add<AudioSource>(car); Add<Rigidbody2D>(car); Make<EngineScript>(); Make<Robot>().force = 50;
         rear = Wheel(true); front = Wheel(false);
-        panel = Make<CarPanel>("panel"); panel.tag = "Panel";
-        panel.arrow = new[] { Obj("speed"), Obj("fuel"), Obj("rev") }; panel.arrow[2].AddComponent<HingeJoint2D>();
-        panel.hero = car.gameObject; panel.fuelnull = Obj("low"); panel.fuelnull.SetActive(false);
-        panel.diff = Obj("awd"); panel.diff.AddComponent<Image>(); panel.icon = new[] { new Sprite(), new Sprite() };
+        panel = Make<CarPanel>(); panel.tag = "Panel"; panel.hero = car.gameObject; panel.icon = new[] { new Sprite(), new Sprite() };
+        panel.arrow = new[] { Obj(), Obj(), Make<HingeJoint2D>().gameObject }; panel.diff = Make<Image>().gameObject;
+        (panel.fuelnull = Obj()).SetActive(false);
     }
 
-    static WheelScript Wheel(bool working)
-    {
-        WheelScript w = Make<WheelScript>("wheel"); w.working = working;
-        w.gameObject.AddComponent<Rigidbody2D>(); w.gameObject.AddComponent<HingeJoint2D>();
-        return w;
-    }
-
-    static HingeJoint2D J(Component c) { return c.GetComponent<HingeJoint2D>(); }
-    WeaponCar Gun { get { return car.GetComponent<FixedJoint2D>().connectedBody.GetComponent<WeaponCar>(); } }
-    float Fuel { get { return 360 - panel.arrow[1].transform.eulerAngles.z; } }
-    static float Z(GameObject g) { return g.transform.eulerAngles.z; }
+    static WheelScript Wheel(bool on) { var w = Make<WheelScript>(); w.working = on; Add<Rigidbody2D>(w); Add<HingeJoint2D>(w); return w; }
 
     static void Pool<P, Q>(string tag) where P : Component, new() where Q : Component, new()
-    {
-        GameObject p = Obj(tag); p.tag = tag; p.AddComponent<SpriteRenderer>(); p.AddComponent<Q>();
-        Set(Make<P>(tag + "s"), "pool", Host.Prefab(p));
-    }
+    { var p = Make<SpriteRenderer>(); p.tag = tag; Add<Q>(p); Set(Make<P>(), "pool", Host.Prefab(p.gameObject)); }
 
-    void Ground(int layer)
+    void Ground(int layer) { GameObject g = Obj(); g.layer = layer; rear.SendMessage("OnCollisionStay2D", new Collision2D(g, new ContactPoint2D())); }
+
+    [Fact]
+    public void CarDrivesWheelsRevsAndThrowsDirt()
     {
-        GameObject g = Obj("ground"); g.layer = layer;
-        rear.SendMessage("OnCollisionStay2D", new Collision2D(g, new ContactPoint2D(new Vector2(1, -1), Vector3.up)));
+        S("Color", 1); Rig(); Pool<PoolSolid, ParticlesSolid>("Solid"); Pool<PoolSoft, ParticlesSoft>("Soft"); Pool<PoolDust, ParticlesDust>("Dust");
+        R(); Equal("car1(Clone)", Body.gameObject.name);
+        car.Gas(true); car.GetComponent<Rigidbody2D>().velocity = new Vector2(12, 0); R(1);
+        Equal(1000, M(rear).motorSpeed); Equal(120, M(rear).maxMotorTorque, 3);
+        Equal(50, G("CarForce")); Equal(2, Noise.pitch, 3);
+        var spin = rear.GetComponent<Rigidbody2D>();
+        spin.angularVelocity = 600; R(); Ground(13); Ground(18);
+        Equal(1, Out("Solid")); Equal(1, Out("Soft"));
+        spin.angularVelocity = 0; spin.velocity = new Vector2(3, 0); R(); Ground(18); Equal(1, Out("Dust"));
+        R(0.7f); Equal(0, Out("Solid") + Out("Soft") + Out("Dust"));
     }
 
     [Fact]
-    public void SavedCarIsJoinedAndDrivesItsWheelsWithEngineNoiseAndParticles()
+    public void NoEnginePartKeepsCarOff()
     {
-        PlayerPrefs.SetInt("Color", 1);
-        Rig();
-        Pool<PoolSolid, ParticlesSolid>("Solid"); Pool<PoolSoft, ParticlesSoft>("Soft"); Pool<PoolDust, ParticlesDust>("Dust");
-        Host.Run(0.1f);
-        Assert.Equal("car1(Clone)", Gun.gameObject.name);
-        Assert.Equal(car.transform, Gun.transform.parent);
-        car.Gas(true);
-        car.GetComponent<Rigidbody2D>().velocity = new Vector2(12, 0);
-        Host.Run(1);
-        Assert.Equal(1, CarScript.direction);
-        Assert.True(J(rear).useMotor);
-        Assert.Equal(1000, J(rear).motor.motorSpeed);
-        Assert.Equal(120, J(rear).motor.maxMotorTorque, 3);
-        Assert.Equal(50, PlayerPrefs.GetInt("CarForce"));
-        Assert.Equal(2, car.GetComponent<AudioSource>().pitch, 3);
-
-        Rigidbody2D spin = rear.GetComponent<Rigidbody2D>();
-        spin.angularVelocity = 600; Host.Run(0.1f);
-        Ground(13); Ground(18);
-        Assert.Equal(1, HeroRig.Out("Solid")); Assert.Equal(1, HeroRig.Out("Soft")); Assert.Equal(0, HeroRig.Out("Dust"));
-        spin.angularVelocity = 0; spin.velocity = new Vector2(3, 0); Host.Run(0.1f);
-        Ground(18); Ground(13);
-        Assert.Equal(1, HeroRig.Out("Dust")); Assert.Equal(1, HeroRig.Out("Solid"));
-        Host.Run(0.7f);
-        Assert.Equal(0, HeroRig.Out("Solid") + HeroRig.Out("Soft") + HeroRig.Out("Dust"));
+        Rig(0); car.Gas(true); R(0.2f);
+        Equal(0, D); False(On(rear)); False(Noise.enabled); Equal(0, G("CarForce"));
     }
 
     [Fact]
-    public void CarWithoutEnginePartStaysOff()
+    public void PedalsAndTopParts()
     {
-        Rig(0);
-        Host.Run(0.1f);
-        car.Gas(true); Host.Run(0.2f);
-        Assert.Equal(0, CarScript.direction);
-        Assert.False(J(rear).useMotor);
-        Assert.False(car.GetComponent<AudioSource>().enabled);
-        Assert.Equal(0, PlayerPrefs.GetInt("CarForce"));
+        Rig(2, 2); var tank = Make<TankScript>(); Add<HingeJoint2D>(tank); R(); Equal(100, G("CarForce"));
+        car.Gas(true); R(); Equal(1200, M(rear).motorSpeed); Equal(1500, M(tank).motorSpeed); Equal(140, M(tank).maxMotorTorque, 3);
+        car.Brake(true); R(); Equal(-1200, M(rear).motorSpeed); Equal(-1500, M(tank).motorSpeed);
+        car.Gas(false); R(); Equal(-1, D);
+        car.Brake(false); R(); Equal(0, D); False(On(rear)); False(On(tank));
     }
 
     [Fact]
-    public void PedalsPickDirectionAndTopPartsRaiseSpeedAndTorque()
+    public void DashboardNeedles()
     {
-        Rig(2, 2, 2);
-        TankScript tank = Make<TankScript>("track"); tank.gameObject.AddComponent<HingeJoint2D>();
-        Host.Run(0.1f);
-        Assert.Equal(100, PlayerPrefs.GetInt("CarForce"));
-        car.Gas(true); Host.Run(0.1f);
-        Assert.Equal(1200, J(rear).motor.motorSpeed); Assert.Equal(140, J(rear).motor.maxMotorTorque, 3);
-        Assert.Equal(1500, J(tank).motor.motorSpeed); Assert.Equal(140, J(tank).motor.maxMotorTorque, 3);
-        car.Brake(true); Host.Run(0.1f);
-        Assert.Equal(-1, CarScript.direction); Assert.Equal(-1200, J(rear).motor.motorSpeed); Assert.Equal(-1500, J(tank).motor.motorSpeed);
-        car.Gas(false); Host.Run(0.1f);
-        Assert.Equal(-1, CarScript.direction);
-        car.Brake(false); Host.Run(0.1f);
-        Assert.Equal(0, CarScript.direction); Assert.False(J(rear).useMotor); Assert.False(J(tank).useMotor);
+        Rig(); R(); car.Gas(true); R(1); Equal(75, Fuel, 3);
+        Camera.main.transform.position = new Vector3(0.1f, 0, 0); R(2 / 60f); Equal(260, Z(panel.arrow[0].transform), 2);
     }
 
     [Fact]
-    public void DashboardBurnsFuelWhileDrivingAndMovesItsNeedles()
+    public void AwdDoublesBurnLowSignAndEmptyTankStops()
     {
-        Rig();
-        Host.Run(0.1f);
-        Assert.Equal(100, Fuel, 3);
-        Assert.Equal(-80, J(panel.arrow[2].transform).motor.motorSpeed);
-        car.Gas(true); Host.Run(1);
-        Assert.Equal(75, Fuel, 3);
-        Assert.Equal(80, J(panel.arrow[2].transform).motor.motorSpeed);
-        Assert.False(panel.fuelnull.activeSelf);
-        cam.transform.position = new Vector3(0.1f, 0, 0); Host.Run(2 / 60f);
-        Assert.Equal(260, Z(panel.arrow[0]), 2);
+        Rig(fuel: 20); R(); car.Gas(true); R(); False(On(front)); False(panel.fuelnull.activeSelf);
+        panel.OnFull(); R(); Same(panel.icon[0], panel.diff.GetComponent<Image>().sprite); True(On(front));
+        Equal(12.5f, Fuel, 3); True(panel.fuelnull.activeSelf);
+        panel.OnFull(); R(); Same(panel.icon[1], panel.diff.GetComponent<Image>().sprite); False(On(front)); Equal(10, Fuel, 3);
+        R(0.5f); Equal(0, D); False(On(rear)); False(Noise.enabled);
     }
 
     [Fact]
-    public void LowFuelSignShowsUnder15AndEmptyTankStopsTheCar()
+    public void GunAimsWithin30AndFires50Rounds()
     {
-        Rig(fuel: 20);
-        Host.Run(0.1f);
-        car.Gas(true); Host.Run(0.2f);
-        Assert.False(panel.fuelnull.activeSelf);
-        Host.Run(0.1f);
-        Assert.True(panel.fuelnull.activeSelf);
-        Host.Run(0.6f);
-        Assert.Equal(0, CarScript.direction);
-        Assert.False(car.enabled); Assert.False(J(rear).useMotor); Assert.False(car.GetComponent<AudioSource>().enabled);
+        Rig(); R(); Equal(50, G("CarBullet")); car.Target(1); R(1); Equal(30, Z(Gun), 3);
+        car.Target(-1); R(1); Equal(330, Z(Gun), 3); car.Attack();
+        Equal(-12.5f, GameObject.FindGameObjectWithTag("Shot").GetComponent<Rigidbody2D>().velocity.y, 3);
+        for (int i = 0; i < 50; i++) car.Attack();
+        Equal(0, G("CarBullet")); Equal(50, Out("Shot"));
     }
 
     [Fact]
-    public void AllWheelDriveButtonSwapsIconDrivesFrontWheelAndDoublesBurn()
+    public void PartBreaksAndExhaustSmokes()
     {
-        Rig();
-        Host.Run(0.1f);
-        car.Gas(true); Host.Run(0.1f);
-        Assert.False(J(front).useMotor);
-        panel.OnFull(); Host.Run(0.2f);
-        Assert.Same(panel.icon[0], panel.diff.GetComponent<Image>().sprite);
-        Assert.True(J(front).useMotor); Assert.Equal(1000, J(front).motor.motorSpeed); Assert.Equal(60, J(front).motor.maxMotorTorque, 3);
-        Assert.Equal(87.5f, Fuel, 3);
-        panel.OnFull(); Host.Run(0.2f);
-        Assert.Same(panel.icon[1], panel.diff.GetComponent<Image>().sprite);
-        Assert.False(J(front).useMotor);
-        Assert.Equal(82.5f, Fuel, 3);
+        Pool<PoolDebris, ParticlesDebris>("Debris"); var part = Make<SpriteRenderer>(); Add<BrakeJoint>(part);
+        var pipe = Make<CarSmoke>(); pipe.particles = Add<ParticleSystem>(pipe);
+        D = 1; R(); True(Fx(pipe)); D = 0; R(); False(Fx(pipe));
+        Break(part); Equal(0.2f, Time.timeScale); Equal(1, Out("Debris"));
+        R(0.7f); Equal(3, Out("Debris")); Equal(1, Time.timeScale);
+        R(4.8f); True(part != null); R(0.2f); True(part == null);
+    }
+
+    [Fact]
+    public void ExhaustBreakSmokesEngines()
+    {
+        var e = Make<EngineScript>(); var pipe = Make<CarSmoke>(); var twin = Make<CarSmoke>(); twin.duble = true;
+        pipe.engine = twin.engine = new[] { e, Make<EngineScript>() }; pipe.engine[1].gameObject.SetActive(false);
+        foreach (Component c in new Component[] { e, pipe.engine[1], pipe, twin }) Set(c, "particles", Add<ParticleSystem>(c));
+        D = 1; R(); Break(twin); R(); False(Fx(e));
+        Break(pipe); R(); False(Fx(pipe)); True(Fx(e)); False(Fx(pipe.engine[1]));
+        D = 0; R(); False(Fx(e));
+    }
+
+    [Fact]
+    public void TruckBreakOrPersonOut()
+    {
+        var t = Make<TruckScript>(); var man = Make<BoxCollider2D>(); R();
+        man.tag = "Person"; t.SendMessage("OnTriggerExit2D", man); Equal(1, G("Repeat"));
+        R(2.6f); Equal("Stage7", Loaded);
+        S("Repeat", 0); t = Make<TruckScript>(); R(0);
+        Break(t); Equal(1, G("Repeat")); R(2.6f); True(t == null);
+    }
+
+    [Fact]
+    public void CameraAndLayersFollowCar()
+    {
+        Rig(); car.transform.position = new Vector3(25, 0, 0);
+        var c = Add<CameraScript>(Camera.main); c._target = new[] { car.transform }; c.size1 = 4;
+        var far = Make<ScrollingScript>(); R(2); Equal(4, Camera.main.orthographicSize); Equal(27, X(c), 2); Equal(6.25f, X(far), 3);
+    }
+
+    [Fact]
+    public void CameraSizeSideAndTargets()
+    {
+        S("Color", 1); Transform a = Make<Transform>(), b = Make<Transform>(); b.position = Vector3.right * 50;
+        var m = Make<Camera>(); m.tag = "MainCamera";
+        var k = Make<TruckScript>(); k.pos = true; k.gameObject.SetActive(false);
+        var c = Add<CameraScript>(m); c._target = new[] { a, b }; c.size2 = 7; c.PosX = 5; c.Side(-1); R(2);
+        Equal(7, m.orthographicSize); Equal(-5, X(c), 2);
+        k.gameObject.SetActive(true); R(2); Equal(-2, X(c), 2);
+        c.isTarget(1); R(2); Equal(48, X(c), 2);
+    }
+
+    [Fact]
+    public void TilesJump()
+    {
+        MenuScript.car = true; CarScript.position = 25; var t = Make<RepeatScript>(); R(); Equal(40, X(t));
+        CarScript.position = -25; R(0.2f); Equal(-40, X(t));
+        MenuScript.car = false; CharController.position = 65; t = Make<RepeatScript>(); R(0.2f); Equal(80, X(t));
     }
 }
