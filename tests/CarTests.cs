@@ -88,7 +88,7 @@ public class CarTests : Scene
     public void AwdDoublesBurnLowSignAndEmptyTankStops()
     {
         Rig(fuel: 20); R(); car.Gas(true); R(); False(On(front)); False(panel.fuelnull.activeSelf);
-        panel.OnFull(); R(); Same(panel.icon[0], panel.diff.GetComponent<Image>().sprite); True(On(front));
+        panel.OnFull(); R(); Same(panel.icon[0], panel.diff.GetComponent<Image>().sprite); Equal(60, M(front).maxMotorTorque, 3);
         Equal(12.5f, Fuel, 3); True(panel.fuelnull.activeSelf);
         panel.OnFull(); R(); Same(panel.icon[1], panel.diff.GetComponent<Image>().sprite); False(On(front)); Equal(10, Fuel, 3);
         R(0.5f); Equal(0, D); False(On(rear)); False(Noise.enabled);
@@ -119,18 +119,17 @@ public class CarTests : Scene
     public void ExhaustBreakSmokesEngines()
     {
         var e = Make<EngineScript>(); var pipe = Make<CarSmoke>(); var twin = Make<CarSmoke>(); twin.duble = true;
-        pipe.engine = twin.engine = new[] { e, Make<EngineScript>() }; pipe.engine[1].gameObject.SetActive(false);
-        foreach (Component c in new Component[] { e, pipe.engine[1], pipe, twin }) Set(c, "particles", Add<ParticleSystem>(c));
+        pipe.engine = twin.engine = new[] { e }; foreach (Component c in new Component[] { e, pipe, twin }) Set(c, "particles", Add<ParticleSystem>(c));
         D = 1; R(); Break(twin); R(); False(Fx(e));
-        Break(pipe); R(); False(Fx(pipe)); True(Fx(e)); False(Fx(pipe.engine[1]));
-        D = 0; R(); False(Fx(e));
+        Break(pipe); R(); False(Fx(pipe)); True(Fx(e));
+        D = 0; R(); False(Fx(e)); D = 1; R(); True(Fx(e));
     }
 
     [Fact]
     public void TruckBreakOrPersonOut()
     {
         var t = Make<TruckScript>(); var man = Make<BoxCollider2D>(); R();
-        man.tag = "Person"; t.SendMessage("OnTriggerExit2D", man); Equal(1, G("Repeat"));
+        t.SendMessage("OnTriggerExit2D", man); Equal(0, G("Repeat")); man.tag = "Person"; t.SendMessage("OnTriggerExit2D", man); Equal(1, G("Repeat"));
         R(2.6f); Equal("Stage7", Loaded);
         S("Repeat", 0); t = Make<TruckScript>(); R(0);
         Break(t); Equal(1, G("Repeat")); R(2.6f); True(t == null);
