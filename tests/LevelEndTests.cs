@@ -3,45 +3,51 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Xunit.Assert;
 
-class PayingStore : IStore { public bool Purchase(ProductDefinition p) { return true; } }
+// A store that completes every purchase (the stand-in's own store declines).
+class PayingStore : IStore { public bool Purchase(ProductDefinition product) { return true; } }
 
 public class LevelEndTests : Scene
 {
-    static LoadLevel Level(int scene = 3)
+    static LoadLevel LevelEnd(int scene = 3)
     {
-        LoadLevel l = Make<LoadLevel>("end");
-        l.tips = Obj("tips"); l.tips.SetActive(false);
-        l.adspanel = Obj("ads"); l.adspanel.SetActive(false);
-        l.scene = scene;
-        return l;
+        LoadLevel levelEnd = Make<LoadLevel>("end");
+        levelEnd.tips = Obj("tips");
+        levelEnd.tips.SetActive(false);
+        levelEnd.adspanel = Obj("ads");
+        levelEnd.adspanel.SetActive(false);
+        levelEnd.scene = scene;
+        return levelEnd;
     }
 
-    static void Hit(LoadLevel l, string tag)
+    // Something tagged tag walks or drives into the level end's trigger.
+    static void Enter(LoadLevel levelEnd, string tag)
     {
-        BoxCollider2D c = Make<BoxCollider2D>(tag);
-        c.tag = tag;
-        l.SendMessage("OnTriggerEnter2D", c);
+        BoxCollider2D collider = Make<BoxCollider2D>(tag);
+        collider.tag = tag;
+        levelEnd.SendMessage("OnTriggerEnter2D", collider);
     }
 
-    static UnityAdsMoney Money()
+    static UnityAdsMoney MoneyButton()
     {
-        UnityAdsMoney m = Make<Button>("money").gameObject.AddComponent<UnityAdsMoney>();
-        m.prize = 50;
-        return m;
+        UnityAdsMoney money = Add<UnityAdsMoney>(Make<Button>("money"));
+        money.prize = 50;
+        return money;
     }
 
-    static void Press(Component c) { c.GetComponent<Button>().onClick.Invoke(); }
+    static void Press(Component button) { button.GetComponent<Button>().onClick.Invoke(); }
 
-    static Button Shop(out GameObject txt)
+    static Button BuyButton(out GameObject thanks)
     {
-        PurchaseManager pm = Make<PurchaseManager>("shop");
-        pm.product = "noads";
-        pm.gameObject.AddComponent<Purchasing>().txt = txt = Obj("thanks");
-        txt.SetActive(false);
-        Button b = Make<Button>("buy");
-        b.onClick.AddListener(pm.BuyNonConsumable);
-        return b;
+        PurchaseManager shop = Make<PurchaseManager>("shop");
+        shop.product = "noads";
+        thanks = Obj("thanks");
+        thanks.SetActive(false);
+        Add<Purchasing>(shop).txt = thanks;
+        Button buy = Make<Button>("buy");
+        buy.onClick.AddListener(shop.BuyNonConsumable);
+        return buy;
     }
 
     [Fact]
@@ -49,90 +55,101 @@ public class LevelEndTests : Scene
     {
         GameObject zombie = Obj();
         zombie.tag = "Zombie";
-        LoadLevel l = Level();
-        l.save = new[] { "Gun" };
-        l.unit = new[] { 2 };
+        LoadLevel levelEnd = LevelEnd();
+        levelEnd.save = new[] { "Gun" };
+        levelEnd.unit = new[] { 2 };
         Host.Run(0.1f);
-        Hit(l, "Heros");
+        Enter(levelEnd, "Heros");
         Host.Run(0.1f);
-        Assert.False(zombie.activeSelf);
-        Assert.Equal(3, PlayerPrefs.GetInt("Stage"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Gun"));
-        Assert.True(l.tips.activeSelf && Advertisement.isShowing);
-        Assert.False(l.adspanel.activeSelf);
+        False(Shown(zombie));
+        Equal(3, Saved("Stage"));
+        Equal(2, Saved("Gun"));
+        True(Shown(levelEnd.tips));
+        True(Advertisement.isShowing);
+        False(Shown(levelEnd.adspanel));
         Host.Run(0.8f);
-        Assert.Equal("", Loaded);
+        Equal("", Loaded);
         Host.Run(0.2f);
-        Assert.Equal("Stage3", Loaded);
+        Equal("Stage3", Loaded);
     }
 
     [Fact]
     public void OnlyItsOwnTriggerEndsALevelOnceAndTheOtherHerosEndRemovesItself()
     {
-        LoadLevel road = Level(), lift = Level(), amy = Level();
+        LoadLevel road = LevelEnd(), lift = LevelEnd(), amys = LevelEnd();
         lift.lift = true;
-        amy._hero = true;
-        amy.hero = 1;
+        amys._hero = true;
+        amys.hero = 1;
         road.save = new[] { "A" };
         lift.save = new[] { "B" };
-        amy.save = new[] { "C" };
-        road.unit = lift.unit = amy.unit = new[] { 1 };
+        amys.save = new[] { "C" };
+        road.unit = lift.unit = amys.unit = new[] { 1 };
         Host.Run(0.1f);
-        Assert.True(amy == null);
-        Hit(road, "Lift"); Hit(lift, "Heros"); Hit(lift, "Car"); Hit(amy, "Heros");
+        True(amys == null);
+        // The wrong thing at each trigger; Amy's end is gone.
+        Enter(road, "Lift");
+        Enter(lift, "Heros");
+        Enter(lift, "Car");
+        Enter(amys, "Heros");
         Host.Run(0.1f);
-        Assert.Equal(0, PlayerPrefs.GetInt("A") + PlayerPrefs.GetInt("B") + PlayerPrefs.GetInt("C") + PlayerPrefs.GetInt("Stage"));
-        Hit(road, "Car"); Hit(lift, "Lift");
-        Assert.Equal(2, PlayerPrefs.GetInt("A") + PlayerPrefs.GetInt("B"));
-        PlayerPrefs.SetInt("A", 5);
-        PlayerPrefs.SetInt("B", 5);
-        Hit(road, "Heros"); Hit(road, "Car"); Hit(lift, "Lift");
-        Assert.Equal(10, PlayerPrefs.GetInt("A") + PlayerPrefs.GetInt("B"));
+        Equal(0, Saved("A") + Saved("B") + Saved("C") + Saved("Stage"));
+        Enter(road, "Car");
+        Enter(lift, "Lift");
+        Equal(2, Saved("A") + Saved("B"));
+        Save("A", 5);
+        Save("B", 5);
+        Enter(road, "Heros");
+        Enter(road, "Car");
+        Enter(lift, "Lift");
+        Equal(10, Saved("A") + Saved("B"));
     }
 
     [Fact]
     public void WithNoAdTheAdsPanelShowsAndItRetriesThenLoadsTheGarageByColor()
     {
-        LoadLevel l = Level();
-        l.room = true;
+        LoadLevel joes = LevelEnd();
+        joes.room = true;
         Advertisement.ready = false;
         Host.Run(0.1f);
-        Hit(l, "Car");
+        Enter(joes, "Car");
         Host.Run(1f);
-        Assert.True(l.adspanel.activeSelf && !Advertisement.isShowing);
+        True(Shown(joes.adspanel));
+        False(Advertisement.isShowing);
         Advertisement.ready = true;
         Host.Run(0.25f);
-        Assert.True(Advertisement.isShowing);
+        True(Advertisement.isShowing);
         Host.Run(1f);
-        Assert.Equal("Joe", Loaded);
+        Equal("Joe", Loaded);
 
-        PlayerPrefs.SetInt("Color", 1);
+        Save("Color", 1);
         Advertisement.ready = false;
-        l = Level();
-        l.room = true;
+        LoadLevel amys = LevelEnd();
+        amys.room = true;
         Host.Run(0.1f);
-        Hit(l, "Heros");
+        Enter(amys, "Heros");
+        // Still no ad: it retries every 0.2 s and loads anyway after 6.2 s.
         Host.Run(6f);
-        Assert.Equal("Joe", Loaded);
+        Equal("Joe", Loaded);
         Host.Run(0.3f);
-        Assert.Equal("Amy", Loaded);
+        Equal("Amy", Loaded);
     }
 
     [Fact]
     public void RewardedAdPaysThePrizeOncePerPress()
     {
-        UnityAdsMoney m = Money();
-        PlayerPrefs.SetInt("Score", 10);
+        UnityAdsMoney money = MoneyButton();
+        Save("Score", 10);
         Host.Run(0.5f);
-        Press(m); Press(m);
-        Assert.True(Advertisement.isShowing);
+        Press(money);
+        Press(money);
+        True(Advertisement.isShowing);
         Host.Run(0.5f);
-        Press(m);
+        Press(money);
         Host.Run(0.6f);
-        Assert.Equal(60, PlayerPrefs.GetInt("Score"));
-        Press(m);
+        Equal(60, Saved("Score"));
+        Press(money);
         Host.Run(1.1f);
-        Assert.Equal(110, PlayerPrefs.GetInt("Score"));
+        Equal(110, Saved("Score"));
     }
 
     [Fact]
@@ -140,52 +157,52 @@ public class LevelEndTests : Scene
     {
         GameObject other = Obj();
         other.tag = "Select";
-        UnityAdsMoney m = Money();
-        m.tag = "Select";
-        m.gameObject.SetActive(false);
+        UnityAdsMoney money = MoneyButton();
+        money.tag = "Select";
+        money.gameObject.SetActive(false);
         Advertisement.ready = false;
         Host.Run(0.1f);
-        m.gameObject.SetActive(true);
-        Assert.False(other.activeSelf);
+        money.gameObject.SetActive(true);
+        False(Shown(other));
         Host.Run(0.5f);
-        Press(m);
+        Press(money);
         Host.Run(0.5f);
         Advertisement.ready = true;
         Host.Run(1.5f);
-        Assert.Equal(50, PlayerPrefs.GetInt("Score"));
+        Equal(50, Saved("Score"));
         Advertisement.ready = false;
-        Press(m);
+        Press(money);
         Host.Run(1.2f);
         Advertisement.ready = true;
         Host.Run(1.5f);
-        Assert.Equal(50, PlayerPrefs.GetInt("Score"));
-        Assert.False(Advertisement.isShowing);
+        Equal(50, Saved("Score"));
+        False(Advertisement.isShowing);
     }
 
     [Fact]
     public void PaidAdFreePurchaseSavesShowsItsTextAndTheLevelEndSkipsTheAd()
     {
         StandardPurchasingModule.store = new PayingStore();
-        Button buy = Shop(out GameObject txt);
+        Button buy = BuyButton(out GameObject thanks);
         Host.Run(0.1f);
         buy.onClick.Invoke();
-        Assert.Equal(29091992, PlayerPrefs.GetInt("Second"));
-        Assert.True(txt.activeSelf);
-        LoadLevel l = Level(2);
-        Hit(l, "Heros");
+        Equal(29091992, Saved("Second"));
+        True(Shown(thanks));
+        LoadLevel levelEnd = LevelEnd(2);
+        Enter(levelEnd, "Heros");
         Host.Run(0.05f);
-        Assert.Equal("Stage2", Loaded);
-        Assert.False(Advertisement.isShowing);
+        Equal("Stage2", Loaded);
+        False(Advertisement.isShowing);
     }
 
     [Fact]
     public void DeclinedPurchaseSavesNothing()
     {
-        Button buy = Shop(out GameObject txt);
+        Button buy = BuyButton(out GameObject thanks);
         Host.Run(0.1f);
         buy.onClick.Invoke();
         Host.Run(0.1f);
-        Assert.Equal(0, PlayerPrefs.GetInt("Second"));
-        Assert.False(txt.activeSelf);
+        Equal(0, Saved("Second"));
+        False(Shown(thanks));
     }
 }
