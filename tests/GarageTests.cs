@@ -1,171 +1,222 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Xunit.Assert;
 
 public class GarageTests : Scene
 {
-    // A shop item with its lids, a cost of 50 and its place in line.
-    static T Item<T>(int num, params string[] lids) where T : Component, new()
+    // A shop item costing 50, with the named objects it switches and, when number > 0, its number.
+    static T ShopItem<T>(int number, params string[] objectFields) where T : Component, new()
     {
-        T t = Make<T>();
-        foreach (string f in lids) Set(t, f, Obj(f));
-        Set(t, "price", -50);
-        if (num > 0) Set(t, "num", num);
-        if (t is BuyPart || t is BuyFuel) return t;
-        GameObject e = Obj("error");
-        e.SetActive(false);
-        Get<GameObject[]>(t, "error")[1] = e;
-        return t;
+        T item = Make<T>();
+        foreach (string field in objectFields)
+        {
+            Set(item, field, Obj(field));
+        }
+        Set(item, "price", -50);
+        if (number > 0)
+        {
+            Set(item, "num", number);
+        }
+        if (item is BuyWeapon || item is BuyDress)
+        {
+            GameObject error = Obj("error");
+            error.SetActive(false);
+            Get<GameObject[]>(item, "error")[1] = error;
+        }
+        return item;
     }
 
-    static BuyPart Part(int part, bool first) { BuyPart p = Item<BuyPart>(3, "close", "_part"); p.part = part; p.first = first; return p; }
-    static BuyWeapon Gun(int num) { BuyWeapon w = Item<BuyWeapon>(num, "close", "not", "_price"); w.part = 2; return w; }
-    static BuyDress Dress(int num) { BuyDress d = Item<BuyDress>(num, "close", "not", "_price"); d.armor = 25; return d; }
-    static void Saves(string keys, params int[] want) { Assert.Equal(want, System.Array.ConvertAll(keys.Split(' '), PlayerPrefs.GetInt)); }
-    static void Point(bool held, float x) { Input.SetMouse(held, new Vector3(x, 0, 0)); Host.Run(1 / 60f); }
+    static BuyPart PartItem(int part, bool first)
+    {
+        BuyPart item = ShopItem<BuyPart>(3, "close", "_part");
+        item.part = part;
+        item.first = first;
+        return item;
+    }
+
+    static BuyWeapon WeaponItem(int number)
+    {
+        BuyWeapon item = ShopItem<BuyWeapon>(number, "close", "not", "_price");
+        item.part = 2;
+        return item;
+    }
+
+    static BuyDress DressItem(int number)
+    {
+        BuyDress item = ShopItem<BuyDress>(number, "close", "not", "_price");
+        item.armor = 25;
+        return item;
+    }
+
+    static BuyFuel FuelItem()
+    {
+        return ShopItem<BuyFuel>(0, "close");
+    }
+
+    static void AssertSaved(string keys, params int[] expected)
+    {
+        Equal(expected, System.Array.ConvertAll(keys.Split(' '), Saved));
+    }
+
+    // One frame with the pointer at "across" pixels from the left, its button held or not.
+    static void Pointer(bool held, float across)
+    {
+        Input.SetMouse(held, new Vector3(across, 0, 0));
+        Host.Run(1 / 60f);
+    }
 
     [Fact]
     public void BuyingAPartAndFuelPaysFromScoreSavesAndFits()
     {
-        PlayerPrefs.SetInt("Score", 500);
-        BuyPart part = Part(2, false);
-        BuyFuel fuel = Item<BuyFuel>(0, "close");
+        Save("Score", 500);
+        BuyPart part = PartItem(2, false);
+        BuyFuel fuel = FuelItem();
         Host.Run(0.1f);
-        Assert.False(part._part.activeSelf);
+        False(Shown(part._part));
         part.Select();
         fuel.Select();
-        Saves("Score BuyPart2 SetPart2 Fuel", 400, 1, 3, 10);
-        Assert.True(part._part.activeSelf && !part.close.activeSelf && fuel.close.activeSelf);
+        AssertSaved("Score BuyPart2 SetPart2 Fuel", 400, 1, 3, 10);
+        True(Shown(part._part) && !Shown(part.close) && Shown(fuel.close));
     }
 
     [Fact]
     public void PartIsPaidOnceThenTogglesAndStartingPartOnlyToggles()
     {
-        PlayerPrefs.SetInt("Score", 500);
-        PlayerPrefs.SetInt("BuyPart4", 1);
-        PlayerPrefs.SetInt("SetPart1", 3);
-        BuyPart part = Part(2, false), had = Part(4, false), start = Part(1, true);
+        Save("Score", 500);
+        Save("BuyPart4", 1);
+        Save("SetPart1", 3);
+        BuyPart part = PartItem(2, false);
+        BuyPart bought = PartItem(4, false);
+        BuyPart starting = PartItem(1, true);
         Host.Run(0.1f);
-        Assert.False(had.close.activeSelf || had._part.activeSelf);
-        Assert.True(start._part.activeSelf);
+        False(Shown(bought.close) || Shown(bought._part));
+        True(Shown(starting._part));
         part.Select();
         part.Select();
-        Saves("SetPart2", 0);
-        Assert.False(part._part.activeSelf);
+        AssertSaved("SetPart2", 0);
+        False(Shown(part._part));
         part.Select();
-        had.Select();
-        start.Select();
-        Saves("Score SetPart2 SetPart4 SetPart1", 450, 3, 3, 0);
-        Assert.True(part._part.activeSelf && had._part.activeSelf && !start._part.activeSelf && start.close.activeSelf);
+        bought.Select();
+        starting.Select();
+        AssertSaved("Score SetPart2 SetPart4 SetPart1", 450, 3, 3, 0);
+        True(Shown(part._part) && Shown(bought._part) && !Shown(starting._part) && Shown(starting.close));
     }
 
     [Fact]
     public void FuelAddsTenUpToItsMaximumAndTheLidClosesWhenFull()
     {
-        PlayerPrefs.SetInt("Fuel", 90);
-        BuyFuel fuel = Item<BuyFuel>(0, "close"), full = Item<BuyFuel>(0, "close");
+        Save("Fuel", 90);
+        BuyFuel fuel = FuelItem();
+        BuyFuel full = FuelItem();
         full.maxfuel = 90;
         Host.Run(0.1f);
-        Assert.False(full.close.activeSelf);
+        False(Shown(full.close));
         fuel.Select();
-        Assert.True(fuel.close.activeSelf);
+        True(Shown(fuel.close));
         fuel.Select();
         fuel.Select();
-        Saves("Fuel Score", 110, -100);
-        Assert.False(fuel.close.activeSelf);
+        AssertSaved("Fuel Score", 110, -100);
+        False(Shown(fuel.close));
     }
 
     [Fact]
     public void PressingAnItemShowsItsDetailsAndClosesTheOpenSelectPanel()
     {
-        GameObject open = Obj("open"), opt = Obj("opt"), optD = Obj("optD");
-        open.tag = opt.tag = optD.tag = "Select";
-        opt.SetActive(false);
-        optD.SetActive(false);
-        GameObject info = Make<Text>("info").gameObject;
-        BuyPart part = Part(2, false);
-        BuyFuel fuel = Item<BuyFuel>(0, "close");
-        part.info = fuel.info = info.AddComponent<SaveLang>();
+        GameObject openPanel = Obj("open panel");
+        GameObject weaponOptions = Obj("weapon options");
+        GameObject dressOptions = Obj("dress options");
+        openPanel.tag = weaponOptions.tag = dressOptions.tag = "Select";
+        weaponOptions.SetActive(false);
+        dressOptions.SetActive(false);
+        GameObject info = ObjectOf(Make<Text>("info"));
+        BuyPart part = PartItem(2, false);
+        BuyFuel fuel = FuelItem();
+        part.info = fuel.info = Add<SaveLang>(info);
         part.txtEn = "Hood";
         fuel.txtEn = "Fuel";
-        BuyWeapon gun = Gun(1);
-        gun.opt = opt;
-        gun.info = new[] { Make<Image>().gameObject, Make<Image>().gameObject, Make<Text>().gameObject };
-        gun.icon = new[] { new Sprite(), new Sprite() };
-        gun.bullet = "30";
-        BuyDress dress = Dress(2);
-        dress.opt = optD;
-        dress.info = Make<Text>().gameObject;
+        BuyWeapon weapon = WeaponItem(1);
+        weapon.opt = weaponOptions;
+        weapon.info = new[] { ObjectOf(Make<Image>()), ObjectOf(Make<Image>()), ObjectOf(Make<Text>()) };
+        weapon.icon = new[] { new Sprite(), new Sprite() };
+        weapon.bullet = "30";
+        BuyDress dress = DressItem(2);
+        dress.opt = dressOptions;
+        dress.info = ObjectOf(Make<Text>());
         Host.Run(0.1f);
         part.Push();
-        Assert.True(!open.activeSelf && Text(info) == "Hood");
-        gun.Push();
-        Assert.True(opt.activeSelf && gun.info[1].GetComponent<Image>().sprite == gun.icon[1]);
-        Assert.Equal("30", Text(gun.info[2]));
+        True(!Shown(openPanel) && Text(info) == "Hood");
+        weapon.Push();
+        True(Shown(weaponOptions) && weapon.info[1].GetComponent<Image>().sprite == weapon.icon[1]);
+        Equal("30", Text(weapon.info[2]));
         dress.Push();
-        Assert.True(!opt.activeSelf && Text(dress.info) == "50");
+        True(!Shown(weaponOptions) && Text(dress.info) == "50");
         fuel.Push();
-        Assert.True(!optD.activeSelf && Text(info) == "Fuel");
+        True(!Shown(dressOptions) && Text(info) == "Fuel");
     }
 
     [Fact]
     public void BuyingTheNextWeaponAndOutfitPaysFromUnitAndChoosesThem()
     {
-        PlayerPrefs.SetInt("Unit", 300);
-        BuyWeapon gun = Gun(1);
-        BuyDress dress = Dress(1);
+        Save("Unit", 300);
+        BuyWeapon weapon = WeaponItem(1);
+        BuyDress dress = DressItem(1);
         Host.Run(0.1f);
-        Assert.True(gun._price.activeSelf && !gun.not.activeSelf);
-        gun.Select();
-        Saves("Unit", 250);
+        True(Shown(weapon._price) && !Shown(weapon.not));
+        weapon.Select();
+        AssertSaved("Unit", 250);
         dress.Select();
-        Saves("Unit BuyWeapon2 Weapon2 BuyDress Dress Armor", 200, 1, 1, 1, 1, 25);
-        Assert.False(gun.close.activeSelf || dress.close.activeSelf);
+        AssertSaved("Unit BuyWeapon2 Weapon2 BuyDress Dress Armor", 200, 1, 1, 1, 1, 25);
+        False(Shown(weapon.close) || Shown(dress.close));
     }
 
     [Fact]
     public void BoughtIsChosenAgainFurtherShowsErrorAndLidsFollowWhatIsBought()
     {
-        PlayerPrefs.SetInt("BuyWeapon2", 2);
-        PlayerPrefs.SetInt("BuyDress", 2);
-        BuyWeapon had = Gun(1), next = Gun(3), far = Gun(4);
-        BuyDress worn = Dress(1), far2 = Dress(4);
+        Save("BuyWeapon2", 2);
+        Save("BuyDress", 2);
+        BuyWeapon bought = WeaponItem(1);
+        BuyWeapon next = WeaponItem(3);
+        BuyWeapon far = WeaponItem(4);
+        BuyDress worn = DressItem(1);
+        BuyDress farDress = DressItem(4);
         Host.Run(0.1f);
-        Assert.False(had.close.activeSelf || worn.close.activeSelf);
-        Assert.True(far.not.activeSelf && far.close.activeSelf && far2.not.activeSelf && !far._price.activeSelf && !far2._price.activeSelf);
-        had.Select();
+        False(Shown(bought.close) || Shown(worn.close));
+        True(Shown(far.not) && Shown(far.close) && Shown(farDress.not));
+        False(Shown(far._price) || Shown(farDress._price));
+        bought.Select();
         worn.Select();
         far.Select();
-        far2.Select();
-        Saves("Unit Weapon2 Dress Armor", 0, 1, 1, 25);
-        Assert.True(far.error[1].activeSelf && far2.error[1].activeSelf);
+        farDress.Select();
+        AssertSaved("Unit Weapon2 Dress Armor", 0, 1, 1, 25);
+        True(Shown(far.error[1]) && Shown(farDress.error[1]));
         next.Select();
-        Saves("BuyWeapon2", 3);
+        AssertSaved("BuyWeapon2", 3);
         Host.Run(0.5f);
-        Assert.True(far._price.activeSelf && !far.not.activeSelf);
+        True(Shown(far._price) && !Shown(far.not));
     }
 
     [Fact]
     public void SidePanelSlidesWithASoundAndEndingPanelFadesInThenGoesToMenu()
     {
         Panel side = Make<Panel>("side");
-        Animator slide = side.gameObject.AddComponent<Animator>();
-        AudioSource sound = side.gameObject.AddComponent<AudioSource>();
-        Image end = Make<Image>("end");
-        end.color = new Color(0, 0, 0, 0);
-        end.gameObject.AddComponent<BackPanel>();
+        Animator slide = Add<Animator>(side);
+        AudioSource sound = Add<AudioSource>(side);
+        Image ending = Make<Image>("end");
+        ending.color = new Color(0, 0, 0, 0);
+        Add<BackPanel>(ending);
         Host.Run(0.1f);
         side.Set();
-        Assert.True(slide.GetBool("panel") && sound.isPlaying);
+        True(slide.GetBool("panel") && sound.isPlaying);
         sound.isPlaying = false;
         side.Set();
-        Assert.True(!slide.GetBool("panel") && sound.isPlaying);
+        True(!slide.GetBool("panel") && sound.isPlaying);
         Host.Run(2.5f);
-        Assert.InRange(end.color.a, 0.4f, 0.6f);
+        InRange(ending.color.a, 0.4f, 0.6f);
         Host.Run(6f);
-        Assert.True(end.color.a > 0.98f && Loaded == "");
+        True(ending.color.a > 0.98f && Loaded == "");
         Host.Run(1f);
-        Assert.Equal("Menu", Loaded);
+        Equal("Menu", Loaded);
     }
 
     [Fact]
@@ -174,23 +225,22 @@ public class GarageTests : Scene
         ScrollPanel strip = Make<ScrollPanel>("strip");
         strip.block = Obj("block");
         strip.distance2 = -10;
-        float X() { return strip.transform.position.x; }
         Host.Run(0.1f);
-        Point(true, 500);
-        Point(true, 460);
-        Assert.False(strip.block.activeSelf);
-        Point(true, 400);
-        Assert.True(strip.block.activeSelf);
-        Point(false, 400);
-        Assert.False(strip.block.activeSelf);
-        Assert.Equal(-3.2f, X(), 3);
+        Pointer(true, 500);
+        Pointer(true, 460);
+        False(Shown(strip.block));
+        Pointer(true, 400);
+        True(Shown(strip.block));
+        Pointer(false, 400);
+        False(Shown(strip.block));
+        Equal(-3.2f, Position(strip).x, 3);
         Host.Run(2f);
-        Assert.InRange(X(), -10f, -9.5f);
-        Point(true, 400);
-        Point(true, 1000);
-        Point(false, 1000);
-        Assert.True(X() > 1);
+        InRange(Position(strip).x, -10f, -9.5f);
+        Pointer(true, 400);
+        Pointer(true, 1000);
+        Pointer(false, 1000);
+        True(Position(strip).x > 1);
         Host.Run(2f);
-        Assert.InRange(X(), -0.5f, 0f);
+        InRange(Position(strip).x, -0.5f, 0f);
     }
 }
