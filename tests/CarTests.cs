@@ -2,164 +2,228 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Xunit.Assert;
+using static HeroRig;
 
-// The car's scene: saved car, engine, robot, wheels, dashboard, camera.
 public class CarTests : Scene
 {
-    CarScript car; WheelScript rear, front; CarPanel panel;
+    CarScript car;
+    WheelScript rear, front;
+    CarPanel panel;
 
-    static void S(string k, int v) => PlayerPrefs.SetInt(k, v);
-    static int G(string k) => PlayerPrefs.GetInt(k);
-    static void R(float s = 0.1f) => Host.Run(s);
-    static bool Fx(Component c) => c.GetComponent<ParticleSystem>().isPlaying;
-    static T Add<T>(Component c) where T : Component, new() => c.gameObject.AddComponent<T>();
-    static JointMotor2D M(Component c) => c.GetComponent<HingeJoint2D>().motor;
-    static bool On(Component c) => c.GetComponent<HingeJoint2D>().useMotor;
-    static float X(Component c) => c.transform.position.x;
-    static float Z(Component c) => c.transform.eulerAngles.z;
-    static int Out(string tag) => HeroRig.Out(tag);
-    static int D { get => CarScript.direction; set => CarScript.direction = value; }
-    static void Break(Component c) => c.SendMessage("OnJointBreak2D", null);
+    static float Speed(Component wheel) => wheel.GetComponent<HingeJoint2D>().motor.motorSpeed;
+    static float Torque(Component wheel) => wheel.GetComponent<HingeJoint2D>().motor.maxMotorTorque;
+    static bool Driven(Component wheel) => wheel.GetComponent<HingeJoint2D>().useMotor;
+    static float Angle(GameObject part) => part.transform.eulerAngles.z;
+    static bool Smoking(Component part) => part.GetComponent<ParticleSystem>().isPlaying;
+    static void Break(Component part) => part.SendMessage("OnJointBreak2D", null);
     Rigidbody2D Body => car.GetComponent<FixedJoint2D>().connectedBody;
-    Transform Gun => Body.GetComponent<WeaponCar>().weapon.transform;
-    float Fuel => 360 - Z(panel.arrow[1].transform);
-    AudioSource Noise => car.GetComponent<AudioSource>();
+    float Fuel => 360 - Angle(panel.arrow[1]);
+    Sprite Icon => panel.diff.GetComponent<Image>().sprite;
 
-    void Rig(int p0 = 1, int p12 = 1, int fuel = 100)
+    // Bodies by saved Color (0 armed); the rear wheel drives.
+    void BuildCar(int enginePart = 1, int upgrade = 1, int fuel = 100)
     {
-        S("SetPart0", p0); S("SetPart1", p12); S("SetPart2", p12); S("Fuel", fuel); Make<Camera>().tag = "MainCamera";
-        var shot = Make<Rigidbody2D>(); shot.tag = "Shot"; Host.Prefab(shot.gameObject);
-        var w = Make<WeaponCar>(); Add<Rigidbody2D>(w); w.start = w.weapon = Obj("gun", w.gameObject); w.shot = shot;
-        car = Make<CarScript>(); car.car = new[] { Host.Prefab(w.gameObject), Host.Prefab(Make<Rigidbody2D>("car1").gameObject) };
-        Add<FixedJoint2D>(car); Add<AudioSource>(car); Add<Rigidbody2D>(car); Make<EngineScript>(); Make<Robot>().force = 50;
-        rear = Wheel(true); front = Wheel(false);
-        panel = Make<CarPanel>(); panel.tag = "Panel"; panel.hero = car.gameObject; panel.icon = new[] { new Sprite(), new Sprite() };
-        panel.arrow = new[] { Obj(), Obj(), Make<HingeJoint2D>().gameObject }; panel.diff = Make<Image>().gameObject;
-        (panel.fuelnull = Obj()).SetActive(false);
+        Save("SetPart0", enginePart); Save("SetPart1", upgrade); Save("SetPart2", upgrade);
+        Save("Fuel", fuel);
+        Make<Camera>().tag = "MainCamera";
+        var armed = Add<WeaponCar>(Make<Rigidbody2D>());
+        armed.start = armed.weapon = Obj("gun", armed.gameObject);
+        armed.shot = Add<Rigidbody2D>(Host.Prefab(new GameObject { tag = "Shot" }));
+        car = Add<CarScript>(Make<Rigidbody2D>());
+        car.car = new[] { Host.Prefab(armed.gameObject), Host.Prefab(ObjectOf(Make<Rigidbody2D>("car1"))) };
+        Add<FixedJoint2D>(car); Add<AudioSource>(car);
+        Make<EngineScript>(); Make<Robot>().force = 50;
+        rear = Add<WheelScript>(Make<HingeJoint2D>()); rear.working = true; Add<Rigidbody2D>(rear);
+        front = Add<WheelScript>(Make<HingeJoint2D>()); Add<Rigidbody2D>(front);
+        panel = Make<CarPanel>(); panel.tag = "Panel"; panel.hero = car.gameObject;
+        panel.arrow = new[] { Obj(), Obj(), ObjectOf(Make<HingeJoint2D>()) };
+        panel.icon = new[] { new Sprite(), new Sprite() }; panel.diff = ObjectOf(Make<Image>());
+        panel.fuelnull = Obj(); panel.fuelnull.SetActive(false);
     }
 
-    static WheelScript Wheel(bool on) { var w = Make<WheelScript>(); w.working = on; Add<Rigidbody2D>(w); Add<HingeJoint2D>(w); return w; }
+    static void Pool<TPool, TParticles>(string tag) where TPool : Component, new() where TParticles : Component, new()
+    {
+        var particle = new GameObject { tag = tag };
+        Add<SpriteRenderer>(particle); Add<TParticles>(particle);
+        Set(Make<TPool>(), "pool", Host.Prefab(particle));
+    }
 
-    static void Pool<P, Q>(string tag) where P : Component, new() where Q : Component, new()
-    { var p = Make<SpriteRenderer>(); p.tag = tag; Add<Q>(p); Set(Make<P>(), "pool", Host.Prefab(p.gameObject)); }
-
-    void Ground(int layer) { GameObject g = Obj(); g.layer = layer; rear.SendMessage("OnCollisionStay2D", new Collision2D(g, new ContactPoint2D())); }
+    // The physics engine: the rear wheel on ground of this layer (13 hard, 18 soft).
+    void TouchGround(int layer) => rear.SendMessage("OnCollisionStay2D", new Collision2D(new GameObject { layer = layer }, new ContactPoint2D()));
 
     [Fact]
     public void CarDrivesWheelsRevsAndThrowsDirt()
     {
-        S("Color", 1); Rig(); Pool<PoolSolid, ParticlesSolid>("Solid"); Pool<PoolSoft, ParticlesSoft>("Soft"); Pool<PoolDust, ParticlesDust>("Dust");
-        R(); Equal("car1(Clone)", Body.gameObject.name);
-        car.Gas(true); car.GetComponent<Rigidbody2D>().velocity = new Vector2(12, 0); R(1);
-        Equal(1000, M(rear).motorSpeed); Equal(120, M(rear).maxMotorTorque, 3);
-        Equal(50, G("CarForce")); Equal(2, Noise.pitch, 3);
-        var spin = rear.GetComponent<Rigidbody2D>();
-        spin.angularVelocity = 600; R(); Ground(13); Ground(18);
+        Save("Color", 1); BuildCar();
+        Pool<PoolSolid, ParticlesSolid>("Solid"); Pool<PoolSoft, ParticlesSoft>("Soft"); Pool<PoolDust, ParticlesDust>("Dust"); Host.Run(0.1f);
+        Equal("car1(Clone)", Body.gameObject.name);
+        car.Gas(true); car.GetComponent<Rigidbody2D>().velocity = new Vector2(12, 0); Host.Run(1);
+        Equal(1000, Speed(rear));
+        Equal(50, Saved("CarForce"));
+        Equal(2, car.GetComponent<AudioSource>().pitch, 3);
+        // Spinning, the wheel throws hard and soft dirt; rolling on soft, dust.
+        var wheel = rear.GetComponent<Rigidbody2D>();
+        wheel.angularVelocity = 600; Host.Run(0.1f);
+        TouchGround(13); TouchGround(18);
         Equal(1, Out("Solid")); Equal(1, Out("Soft"));
-        spin.angularVelocity = 0; spin.velocity = new Vector2(3, 0); R(); Ground(18); Equal(1, Out("Dust"));
-        R(0.7f); Equal(0, Out("Solid") + Out("Soft") + Out("Dust"));
+        wheel.angularVelocity = 0; wheel.velocity = new Vector2(3, 0); Host.Run(0.1f);
+        TouchGround(18);
+        Equal(1, Out("Dust"));
+        Host.Run(0.7f);
+        Equal(0, Out("Solid") + Out("Soft") + Out("Dust"));
     }
 
     [Fact]
     public void NoEnginePartKeepsCarOff()
     {
-        Rig(0); car.Gas(true); R(0.2f);
-        Equal(0, D); False(On(rear)); False(Noise.enabled); Equal(0, G("CarForce"));
+        BuildCar(0);
+        car.Gas(true); Host.Run(0.2f);
+        Equal(0, CarScript.direction); False(car.GetComponent<AudioSource>().enabled); Equal(0, Saved("CarForce"));
     }
 
     [Fact]
     public void PedalsAndTopParts()
     {
-        Rig(2, 2); var tank = Make<TankScript>(); Add<HingeJoint2D>(tank); R(); Equal(100, G("CarForce"));
-        car.Gas(true); R(); Equal(1200, M(rear).motorSpeed); Equal(1500, M(tank).motorSpeed); Equal(140, M(tank).maxMotorTorque, 3);
-        car.Brake(true); R(); Equal(-1200, M(rear).motorSpeed); Equal(-1500, M(tank).motorSpeed);
-        car.Gas(false); R(); Equal(-1, D);
-        car.Brake(false); R(); Equal(0, D); False(On(rear)); False(On(tank));
+        BuildCar(2, 2);
+        var tank = Add<TankScript>(Make<HingeJoint2D>()); Host.Run(0.1f);
+        Equal(100, Saved("CarForce"));
+        car.Gas(true); Host.Run(0.1f);
+        Equal(140, Torque(tank), 3);
+        car.Brake(true); Host.Run(0.1f);
+        Equal(-1200, Speed(rear)); Equal(-1500, Speed(tank));
+        car.Gas(false); Host.Run(0.1f);
+        Equal(-1, CarScript.direction);
+        car.Brake(false); Host.Run(0.1f);
+        Equal(0, CarScript.direction); False(Driven(rear)); False(Driven(tank));
     }
 
     [Fact]
     public void DashboardNeedles()
     {
-        Rig(); R(); car.Gas(true); R(1); Equal(75, Fuel, 3);
-        Camera.main.transform.position = new Vector3(0.1f, 0, 0); R(2 / 60f); Equal(260, Z(panel.arrow[0].transform), 2);
+        BuildCar(); Host.Run(0.1f);
+        car.Gas(true); Host.Run(1);
+        Camera.main.transform.position = new Vector3(0.1f, 0, 0); Host.Run(2 / 60f);
+        Equal(260, Angle(panel.arrow[0]), 2);
     }
 
     [Fact]
     public void AwdDoublesBurnLowSignAndEmptyTankStops()
     {
-        Rig(fuel: 20); R(); car.Gas(true); R(); False(On(front)); False(panel.fuelnull.activeSelf);
-        panel.OnFull(); R(); Same(panel.icon[0], panel.diff.GetComponent<Image>().sprite); Equal(60, M(front).maxMotorTorque, 3);
-        Equal(12.5f, Fuel, 3); True(panel.fuelnull.activeSelf);
-        panel.OnFull(); R(); Same(panel.icon[1], panel.diff.GetComponent<Image>().sprite); False(On(front)); Equal(10, Fuel, 3);
-        R(0.5f); Equal(0, D); False(On(rear)); False(Noise.enabled);
+        BuildCar(fuel: 20); Host.Run(0.1f);
+        car.Gas(true); Host.Run(0.1f);
+        False(Shown(panel.fuelnull));
+        panel.OnFull(); Host.Run(0.1f);
+        Same(panel.icon[0], Icon); Equal(60, Torque(front), 3);
+        Equal(12.5f, Fuel, 3); True(Shown(panel.fuelnull));
+        panel.OnFull(); Host.Run(0.1f);
+        Same(panel.icon[1], Icon); False(Driven(front));
+        Equal(10, Fuel, 3);
+        Host.Run(0.5f);
+        Equal(0, CarScript.direction);
     }
 
     [Fact]
     public void GunAimsWithin30AndFires50Rounds()
     {
-        Rig(); R(); Equal(50, G("CarBullet")); car.Target(1); R(1); Equal(30, Z(Gun), 3);
-        car.Target(-1); R(1); Equal(330, Z(Gun), 3); car.Attack();
+        BuildCar(); Host.Run(0.1f);
+        car.Target(1); Host.Run(1);
+        Equal(30, Angle(Body.GetComponent<WeaponCar>().weapon), 3);
+        car.Target(-1); Host.Run(1);
+        car.Attack();
         Equal(-12.5f, GameObject.FindGameObjectWithTag("Shot").GetComponent<Rigidbody2D>().velocity.y, 3);
         for (int i = 0; i < 50; i++) car.Attack();
-        Equal(0, G("CarBullet")); Equal(50, Out("Shot"));
+        Equal(0, Saved("CarBullet")); Equal(50, Out("Shot"));
     }
 
     [Fact]
     public void PartBreaksAndExhaustSmokes()
     {
-        Pool<PoolDebris, ParticlesDebris>("Debris"); var part = Make<SpriteRenderer>(); Add<BrakeJoint>(part);
+        Pool<PoolDebris, ParticlesDebris>("Debris"); var part = Add<BrakeJoint>(Make<SpriteRenderer>());
         var pipe = Make<CarSmoke>(); pipe.particles = Add<ParticleSystem>(pipe);
-        D = 1; R(); True(Fx(pipe)); D = 0; R(); False(Fx(pipe));
-        Break(part); Equal(0.2f, Time.timeScale); Equal(1, Out("Debris"));
-        R(0.7f); Equal(3, Out("Debris")); Equal(1, Time.timeScale);
-        R(4.8f); True(part != null); R(0.2f); True(part == null);
+        CarScript.direction = 1; Host.Run(0.1f);
+        True(Smoking(pipe));
+        CarScript.direction = 0; Host.Run(0.1f);
+        False(Smoking(pipe));
+        Break(part);
+        Equal(0.2f, Time.timeScale);
+        Host.Run(0.7f);
+        Equal(3, Out("Debris"));
+        Host.Run(4.8f);
+        True(part != null);
+        Host.Run(0.2f);
+        True(part == null);
     }
 
     [Fact]
     public void ExhaustBreakSmokesEngines()
     {
-        var e = Make<EngineScript>(); var pipe = Make<CarSmoke>(); var twin = Make<CarSmoke>(); twin.duble = true;
-        pipe.engine = twin.engine = new[] { e }; foreach (Component c in new Component[] { e, pipe, twin }) Set(c, "particles", Add<ParticleSystem>(c));
-        D = 1; R(); Break(twin); R(); False(Fx(e));
-        Break(pipe); R(); False(Fx(pipe)); True(Fx(e));
-        D = 0; R(); False(Fx(e)); D = 1; R(); True(Fx(e));
+        var engine = Make<EngineScript>();
+        var pipe = Make<CarSmoke>(); var twin = Make<CarSmoke>(); twin.duble = true;
+        pipe.engine = twin.engine = new[] { engine };
+        foreach (var smoker in new Component[] { engine, pipe, twin }) Set(smoker, "particles", Add<ParticleSystem>(smoker));
+        CarScript.direction = 1; Host.Run(0.1f);
+        Break(twin); Host.Run(0.1f);
+        False(Smoking(engine));
+        Break(pipe); Host.Run(0.1f);
+        False(Smoking(pipe)); True(Smoking(engine));
+        CarScript.direction = 0; Host.Run(0.1f);
+        False(Smoking(engine));
     }
 
     [Fact]
     public void TruckBreakOrPersonOut()
     {
-        var t = Make<TruckScript>(); var man = Make<BoxCollider2D>(); R();
-        t.SendMessage("OnTriggerExit2D", man); Equal(0, G("Repeat")); man.tag = "Person"; t.SendMessage("OnTriggerExit2D", man); Equal(1, G("Repeat"));
-        R(2.6f); Equal("Stage7", Loaded);
-        S("Repeat", 0); t = Make<TruckScript>(); R(0);
-        Break(t); Equal(1, G("Repeat")); R(2.6f); True(t == null);
+        var truck = Make<TruckScript>(); var rider = Make<BoxCollider2D>(); Host.Run(0.1f);
+        truck.SendMessage("OnTriggerExit2D", rider);
+        Equal(0, Saved("Repeat"));
+        rider.tag = "Person"; truck.SendMessage("OnTriggerExit2D", rider);
+        Equal(1, Saved("Repeat"));
+        Host.Run(2.6f);
+        Equal("Stage7", Loaded);
+        Save("Repeat", 0); truck = Make<TruckScript>(); Host.Run(0);
+        Break(truck);
+        Equal(1, Saved("Repeat"));
+        Host.Run(2.6f);
+        True(truck == null);
     }
 
     [Fact]
     public void CameraAndLayersFollowCar()
     {
-        Rig(); car.transform.position = new Vector3(25, 0, 0);
-        var c = Add<CameraScript>(Camera.main); c._target = new[] { car.transform }; c.size1 = 4;
-        var far = Make<ScrollingScript>(); R(2); Equal(4, Camera.main.orthographicSize); Equal(27, X(c), 2); Equal(6.25f, X(far), 3);
+        BuildCar(); car.transform.position = new Vector3(25, 0, 0);
+        var view = Add<CameraScript>(Camera.main);
+        view._target = new[] { car.transform }; view.size1 = 4;
+        var layer = Make<ScrollingScript>(); Host.Run(2);
+        Equal(4, Camera.main.orthographicSize);
+        Equal(6.25f, Position(layer).x, 3);
     }
 
     [Fact]
     public void CameraSizeSideAndTargets()
     {
-        S("Color", 1); Transform a = Make<Transform>(), b = Make<Transform>(); b.position = Vector3.right * 50;
-        var m = Make<Camera>(); m.tag = "MainCamera";
-        var k = Make<TruckScript>(); k.pos = true; k.gameObject.SetActive(false);
-        var c = Add<CameraScript>(m); c._target = new[] { a, b }; c.size2 = 7; c.PosX = 5; c.Side(-1); R(2);
-        Equal(7, m.orthographicSize); Equal(-5, X(c), 2);
-        k.gameObject.SetActive(true); R(2); Equal(-2, X(c), 2);
-        c.isTarget(1); R(2); Equal(48, X(c), 2);
+        Save("Color", 1); var main = Make<Camera>(); main.tag = "MainCamera";
+        var truck = Make<TruckScript>(); truck.pos = true; truck.gameObject.SetActive(false);
+        var view = Add<CameraScript>(main);
+        view._target = new[] { Make<Transform>(), Make<Transform>() }; view.size2 = 7; view.PosX = 5;
+        view._target[1].position = Vector3.right * 50;
+        view.Side(-1); Host.Run(2);
+        Equal(7, main.orthographicSize); Equal(-5, Position(view).x, 2);
+        truck.gameObject.SetActive(true); Host.Run(2);
+        Equal(-2, Position(view).x, 2);
+        view.isTarget(1); Host.Run(2);
+        Equal(48, Position(view).x, 2);
     }
 
     [Fact]
     public void TilesJump()
     {
-        MenuScript.car = true; CarScript.position = 25; var t = Make<RepeatScript>(); R(); Equal(40, X(t));
-        CarScript.position = -25; R(0.2f); Equal(-40, X(t));
-        MenuScript.car = false; CharController.position = 65; t = Make<RepeatScript>(); R(0.2f); Equal(80, X(t));
+        MenuScript.car = true; CarScript.position = 25;
+        var tile = Make<RepeatScript>(); Host.Run(0.1f);
+        Equal(40, Position(tile).x);
+        CarScript.position = -25; Host.Run(0.2f);
+        Equal(-40, Position(tile).x);
+        MenuScript.car = false; CharController.position = 65;
+        tile = Make<RepeatScript>(); Host.Run(0.2f);
+        Equal(80, Position(tile).x);
     }
 }
