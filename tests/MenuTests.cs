@@ -55,7 +55,7 @@ public class MenuTests : Scene
     }
 
     [Fact]
-    public void BackEscapeWalkPanelsManColor0ContinueStoreExit()
+    public void BackEscapeWalkPanelsContinueStoreExit()
     {
         Save("Continue", 1); Save("Stage", 3); Application.platform = RuntimePlatform.Android;
         var menu = Menu(); Host.Run(2.1f);
