@@ -161,7 +161,7 @@ public class FootTests : Scene
         var rig = new HeroRig();
         GameObject hero = ObjectOf(rig.hero), zombie = Tagged("zombie", -2), dress = Tagged("dress");
         var weapon = Add<WeaponPerson>(dress); weapon.animator = Add<Animator>(dress); weapon.bullet = Add<Rigidbody2D>(Prefab("Bullet"));
-        weapon.spawn = weapon.weapon = weapon.handL = weapon.handR = Child("gun", dress);
+        weapon.spawn = weapon.weapon = weapon.handL = weapon.handR = Obj("gun", dress);
         var mate = Add<PersonScript1>(Tagged("Person")); var car = Make<HingeJoint2D>();
         mate.joe = mate.amy = Host.Prefab(dress); mate.hero = hero; mate.car1 = ObjectOf(car);
         mate.buttons = rig.buttons; mate.bloodPanel = rig.bloodPanel; mate.spawn = Hidden("spawn");
@@ -189,7 +189,7 @@ public class FootTests : Scene
         var girl = Add<SafePerson>(Tagged("safe")); var chat = Add<ChatScript>(Hidden("chat")); Add<Animator>(girl);
         girl.save = "girl"; girl.player = rig.hero; girl.chat = ObjectOf(chat);
         chat.but = rig.buttons; chat.person = Obj("person"); chat.hero = Obj("hero");
-        chat.txtperson = Ui("says"); chat.txthero = Ui("says");
+        chat.txtperson = Label("says"); chat.txthero = Label("says");
         chat.txten = new[] { "hi", "yo" }; chat.txtru = new[] { "A", "B" };
         Host.Run(0.1f);
         Hit(girl, rig.hero);

@@ -129,7 +129,7 @@ public class GarageTests : Scene
         openPanel.tag = weaponOptions.tag = dressOptions.tag = "Select";
         weaponOptions.SetActive(false);
         dressOptions.SetActive(false);
-        GameObject info = ObjectOf(Make<Text>("info"));
+        GameObject info = Label("info");
         BuyPart part = PartItem(2, false);
         BuyFuel fuel = FuelItem();
         part.info = fuel.info = Add<SaveLang>(info);
@@ -137,12 +137,12 @@ public class GarageTests : Scene
         fuel.txtEn = "Fuel";
         BuyWeapon weapon = WeaponItem(1);
         weapon.opt = weaponOptions;
-        weapon.info = new[] { ObjectOf(Make<Image>()), ObjectOf(Make<Image>()), ObjectOf(Make<Text>()) };
+        weapon.info = new[] { ObjectOf(Make<Image>()), ObjectOf(Make<Image>()), Label() };
         weapon.icon = new[] { new Sprite(), new Sprite() };
         weapon.bullet = "30";
         BuyDress dress = DressItem(2);
         dress.opt = dressOptions;
-        dress.info = ObjectOf(Make<Text>());
+        dress.info = Label();
         Host.Run(0.1f);
         part.Push();
         True(!Shown(openPanel) && Text(info) == "Hood");

@@ -11,7 +11,6 @@ public class MenuTests : Scene
         return part;
     }
 
-    static GameObject Label() { return Make<Text>().gameObject; }
 
     static void PressEscape() { Input.PressKey(KeyCode.Escape); Host.Run(0.02f); }
 
