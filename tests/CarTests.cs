@@ -38,14 +38,7 @@ public class CarTests : Scene
         panel = Make<CarPanel>(); panel.tag = "Panel"; panel.hero = car.gameObject;
         panel.arrow = new[] { Obj(), Obj(), ObjectOf(Make<HingeJoint2D>()) };
         panel.icon = new[] { new Sprite(), new Sprite() }; panel.diff = ObjectOf(Make<Image>());
-        panel.fuelnull = Obj(); panel.fuelnull.SetActive(false);
-    }
-
-    static void Pool<TPool, TParticles>(string tag) where TPool : Component, new() where TParticles : Component, new()
-    {
-        var particle = new GameObject { tag = tag };
-        Add<SpriteRenderer>(particle); Add<TParticles>(particle);
-        Set(Make<TPool>(), "pool", Host.Prefab(particle));
+        panel.fuelnull = Hidden(Obj());
     }
 
     // The physics engine: the rear wheel on ground of this layer (13 hard, 18 soft).

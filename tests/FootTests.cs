@@ -28,14 +28,6 @@ public class FootTests : Scene
         Hit(one, other); Hit(other, one);
     }
 
-    // A pool of tagged copies with a SpriteRenderer and TParticles.
-    static TPool Pool<TPool, TParticles>(string tag) where TPool : Component, new() where TParticles : Component, new()
-    {
-        GameObject prefab = Prefab(tag); Add<SpriteRenderer>(prefab); Add<TParticles>(prefab);
-        var pool = Make<TPool>(); Set(pool, "pool", prefab);
-        return pool;
-    }
-
     // Shots of 60 damage from a pool.
     static Poolbox Gun()
     {

@@ -20,9 +20,7 @@ public class GarageTests : Scene
         }
         if (item is BuyWeapon || item is BuyDress)
         {
-            GameObject error = Obj("error");
-            error.SetActive(false);
-            Get<GameObject[]>(item, "error")[1] = error;
+            Get<GameObject[]>(item, "error")[1] = Hidden(Obj("error"));
         }
         return item;
     }
@@ -127,8 +125,8 @@ public class GarageTests : Scene
         GameObject weaponOptions = Obj("weapon options");
         GameObject dressOptions = Obj("dress options");
         openPanel.tag = weaponOptions.tag = dressOptions.tag = "Select";
-        weaponOptions.SetActive(false);
-        dressOptions.SetActive(false);
+        Hidden(weaponOptions);
+        Hidden(dressOptions);
         GameObject info = Label("info");
         BuyPart part = PartItem(2, false);
         BuyFuel fuel = FuelItem();

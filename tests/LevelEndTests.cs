@@ -13,10 +13,8 @@ public class LevelEndTests : Scene
     static LoadLevel LevelEnd(int scene = 3)
     {
         LoadLevel levelEnd = Make<LoadLevel>("end");
-        levelEnd.tips = Obj("tips");
-        levelEnd.tips.SetActive(false);
-        levelEnd.adspanel = Obj("ads");
-        levelEnd.adspanel.SetActive(false);
+        levelEnd.tips = Hidden(Obj("tips"));
+        levelEnd.adspanel = Hidden(Obj("ads"));
         levelEnd.scene = scene;
         return levelEnd;
     }
@@ -42,8 +40,7 @@ public class LevelEndTests : Scene
     {
         PurchaseManager shop = Make<PurchaseManager>("shop");
         shop.product = "noads";
-        thanks = Obj("thanks");
-        thanks.SetActive(false);
+        thanks = Hidden(Obj("thanks"));
         Add<Purchasing>(shop).txt = thanks;
         Button buy = Make<Button>("buy");
         buy.onClick.AddListener(shop.BuyNonConsumable);

@@ -5,13 +5,6 @@ using static Xunit.Assert;
 
 public class MenuTests : Scene
 {
-    static GameObject Hidden(GameObject part)
-    {
-        part.SetActive(false);
-        return part;
-    }
-
-
     static void PressEscape() { Input.PressKey(KeyCode.Escape); Host.Run(0.02f); }
 
     static void AssertSound(Image button, Sprite icon, int muted)
