@@ -16,6 +16,8 @@ namespace UnityEngine.Advertisements
         // Whether an ad is ready, as the host or a test sets it.
         public static bool ready = true;
         public static bool isShowing;
+        // How a shown ad ends, as the host or a test sets it.
+        public static ShowResult result = ShowResult.Finished;
 
         public static bool IsReady(string placementId) { return ready; }
 
@@ -25,10 +27,10 @@ namespace UnityEngine.Advertisements
             Engine.timers.Add((() =>
             {
                 isShowing = false;
-                options?.resultCallback?.Invoke(ShowResult.Finished);
+                options?.resultCallback?.Invoke(result);
             }, Time.unscaledTime + Length));
         }
 
-        internal static void Reset() { ready = true; isShowing = false; }
+        internal static void Reset() { ready = true; isShowing = false; result = ShowResult.Finished; }
     }
 }

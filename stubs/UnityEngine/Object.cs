@@ -194,10 +194,18 @@ namespace UnityEngine
     {
         [NonSerialized] internal List<Coroutine> routines = new List<Coroutine>();
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine) { return Launch(routine, null); }
+
+        // Only a coroutine started by its method's name stops by that name.
+        public Coroutine StartCoroutine(string methodName)
         {
-            string type = routine.GetType().Name;
-            Coroutine c = new Coroutine { routine = routine, method = type.StartsWith("<") ? type.Substring(1, type.IndexOf('>') - 1) : type };
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            return Launch((IEnumerator)GetType().GetMethod(methodName, flags).Invoke(this, null), methodName);
+        }
+
+        private Coroutine Launch(IEnumerator routine, string methodName)
+        {
+            Coroutine c = new Coroutine { routine = routine, method = methodName };
             routines.Add(c);
             Engine.Step(this, c);
             return c;
