@@ -216,6 +216,7 @@ if (armor > 0)
 IEnumerator SlowUpdate ()
 {
  yield return new WaitForSeconds(1f);
+ Time.timeScale = 1;
 
 if (unit == 0)
     {

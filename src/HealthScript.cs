@@ -13,7 +13,7 @@ public class HealthScript : MonoBehaviour
 	public void Damage(int damageCount)
 	{
 		health -= damageCount;
-		if (health <= 0) {
+		if (health <= 0 && health + damageCount > 0) {
 			if (kill != null) {
 				AudioSource.PlayClipAtPoint (kill, transform.position);
 			}

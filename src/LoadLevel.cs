@@ -115,6 +115,7 @@ public class LoadLevel : MonoBehaviour
 				}
 			}
 				break;
+		case ShowResult.Failed:
 		case ShowResult.Skipped:
 			flag = false;
 			if (!room) {

@@ -260,6 +260,7 @@ public class PersonScript1: MonoBehaviour {
 	IEnumerator Dead() {
 
 		yield return new WaitForSeconds(0.5f);
+		Time.timeScale = 1;
 
 		if(player == 0){
 

@@ -179,6 +179,7 @@ public class PersonScript2: MonoBehaviour {
 	IEnumerator Dead() {
 		
 		yield return new WaitForSeconds(0.5f);
+		Time.timeScale = 1;
 		
 		if(player == 0){
 			

@@ -42,6 +42,7 @@ public class UnityAdsMoney : MonoBehaviour
     {
         if(but && !flag) 
         {
+            but.onClick.RemoveListener(ShowRewardedAd);
             but.onClick.AddListener(ShowRewardedAd);
             num = 0;
         }
@@ -79,8 +80,8 @@ public class UnityAdsMoney : MonoBehaviour
                 int sum = PlayerPrefs.GetInt(save);
                 PlayerPrefs.SetInt(save, sum + prize);
             }
-            flag = false;
         }
+        flag = false;
     }
 
     //============================

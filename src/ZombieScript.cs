@@ -82,7 +82,7 @@ public class ZombieScript : MonoBehaviour
             animator.enabled = true; 
             GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             sound.enabled = true;
-            StartCoroutine(SlowUpdate());
+            StartCoroutine("SlowUpdate");
         }
     }
 
@@ -114,7 +114,8 @@ public class ZombieScript : MonoBehaviour
     {
         if (collider.gameObject.tag == "Zombie" && !flag)
         {
-            if (Mathf.Abs(transform.position.x - CharController.position) > Mathf.Abs(collider.gameObject.transform.position.x - CharController.position))
+            float target = car ? CarScript.position : CharController.position;
+            if (Mathf.Abs(transform.position.x - target) > Mathf.Abs(collider.gameObject.transform.position.x - target))
             {
                 flag = true;
                 StopCoroutine("SlowUpdate");
@@ -226,7 +227,7 @@ public class ZombieScript : MonoBehaviour
             animator.SetBool("walk", false); 
         }
 
-        StartCoroutine(SlowUpdate());
+        StartCoroutine("SlowUpdate");
         flag = false;
     }
 
@@ -236,7 +237,7 @@ public class ZombieScript : MonoBehaviour
     {
         health -= damageCount;
 
-        if (health <= 0)
+        if (health <= 0 && health + damageCount > 0)
         {
             if (!car)
             {

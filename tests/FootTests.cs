@@ -78,7 +78,7 @@ public class FootTests : Scene
         Host.Run(1.9f);
         True(rig.bloodPanel.GetComponent<UnityEngine.UI.Image>().color.a > 0.5f);
         Host.Run(0.2f);
-        Equal("Amy", Loaded);
+        Equal("Amy", Loaded); Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -94,6 +94,9 @@ public class FootTests : Scene
         Equal(3.5f, Position(zombie).x, 1);
         Host.Run(3);
         InRange(Position(zombie).x, 1.3f, 1.5f); True(zombie.GetComponent<Animator>().GetBool("attack"));
+        // Held by a person, it stays though the hero goes away.
+        Hit(zombie, Tagged("Person", 1), "OnTriggerStay2D"); CharController.position = 9; Host.Run(0.5f);
+        InRange(Position(zombie).x, 1.3f, 1.5f);
         Clash(Shoot(gun), zombie); Host.Run(0.2f);
         Equal(6, Out("Blood"));
         Clash(Shoot(gun), zombie);
@@ -171,7 +174,7 @@ public class FootTests : Scene
         Equal(100, car.motor.motorSpeed); Equal(18, Position(mate).x, 0);
         var paw = Add<ShotZombie>(Tagged("paw")); paw.damage = 100;
         Hit(mate, paw); Host.Run(2.6f);
-        Equal("Joe", Loaded);
+        Equal("Joe", Loaded); Equal(1, Time.timeScale);
     }
 
     [Fact]

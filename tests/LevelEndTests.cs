@@ -113,6 +113,7 @@ public class LevelEndTests : Scene
         True(Shown(joes.adspanel));
         False(Advertisement.isShowing);
         Advertisement.ready = true;
+        Advertisement.result = ShowResult.Failed;
         Host.Run(0.25f);
         True(Advertisement.isShowing);
         Host.Run(1f);
@@ -137,6 +138,10 @@ public class LevelEndTests : Scene
         UnityAdsMoney money = MoneyButton();
         Save("Score", 10);
         Host.Run(0.5f);
+        Advertisement.result = ShowResult.Skipped;
+        Press(money);
+        Host.Run(1.1f);
+        Advertisement.result = ShowResult.Finished;
         Press(money);
         Press(money);
         True(Advertisement.isShowing);
