@@ -199,8 +199,7 @@ namespace UnityEngine
         // Only a coroutine started by its method's name stops by that name.
         public Coroutine StartCoroutine(string methodName)
         {
-            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            return Launch((IEnumerator)GetType().GetMethod(methodName, flags).Invoke(this, null), methodName);
+            return Launch((IEnumerator)Engine.Call(this, methodName, null), methodName);
         }
 
         private Coroutine Launch(IEnumerator routine, string methodName)
