@@ -34,14 +34,14 @@ public class PersonScript1: MonoBehaviour {
 		player = PlayerPrefs.GetInt ("Color");
 		if (player == 1) {
 
-			part = Instantiate (joe) as GameObject;
+			part = Instantiate (joe);
 			part.transform.parent = transform;
 			part.transform.position = transform.position;
 			animator = part.GetComponent<Animator> ();
 
 		} else {
 
-			part = Instantiate (amy) as GameObject;
+			part = Instantiate (amy);
 			part.transform.parent = transform;
 			part.transform.position = transform.position;
 			animator = part.GetComponent<Animator> ();

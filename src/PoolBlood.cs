@@ -24,7 +24,7 @@ public class PoolBlood: MonoBehaviour {
 
 		for(int i = 0;i < 20; i++) {
 
-			part = (GameObject)Instantiate(pool);
+			part = Instantiate(pool);
 			part.transform.parent = transform;
 			set.Push(part.gameObject);
 			part.SetActive(false);
@@ -39,7 +39,7 @@ public class PoolBlood: MonoBehaviour {
 		if(unit > total) {
 			
 			total = unit;
-			part = (GameObject)Instantiate(pool);
+			part = Instantiate(pool);
 			part.transform.parent = transform;
 			set.Push(part.gameObject);
 			part.SetActive(false);

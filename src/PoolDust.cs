@@ -23,7 +23,7 @@ public class PoolDust: MonoBehaviour {
 
 		for(int i = 0;i < 20; i++) {
 
-			part = (GameObject)Instantiate(pool);
+			part = Instantiate(pool);
 			part.transform.parent = transform;
 			set.Push(part.gameObject);
 			part.SetActive(false);
@@ -38,7 +38,7 @@ public class PoolDust: MonoBehaviour {
 		if(unit > total) {
 		
 			total = unit;
-			part = (GameObject)Instantiate(pool);
+			part = Instantiate(pool);
 			part.transform.parent = transform;
 			set.Push(part.gameObject);
 			part.SetActive(false);

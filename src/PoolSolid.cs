@@ -20,7 +20,7 @@ solid=GetComponent<PoolSolid>();
 void Start () {
 for(int a=0;a<total;a++)
 {
-part=Instantiate(pool)as GameObject;
+part=Instantiate(pool);
 part.transform.parent=transform;
 set.Push(part.gameObject);
 part.SetActive(false);
@@ -33,7 +33,7 @@ unit++;
 if(unit>total)
 {
 total=unit;
-part=Instantiate(pool)as GameObject;
+part=Instantiate(pool);
 part.transform.parent=transform;
 set.Push(part.gameObject);
 part.SetActive(false);

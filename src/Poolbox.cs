@@ -17,7 +17,7 @@ set.Clear();
 void Start () {
 for(int a=0;a<total;a++)
 {
-part=Instantiate(pool)as GameObject;
+part=Instantiate(pool);
 part.transform.parent=transform;
 set.Push(part.gameObject);
 part.SetActive(false);
@@ -30,7 +30,7 @@ unit++;
 if(unit>total)
 {
 total=unit;
-part=Instantiate(pool)as GameObject;
+part=Instantiate(pool);
 part.transform.parent=transform;
 set.Push(part.gameObject);
 part.SetActive(false);

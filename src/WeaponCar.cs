@@ -45,8 +45,7 @@ public class WeaponCar : MonoBehaviour
             AudioSource.PlayClipAtPoint(sound, transform.position);
             bullet = bullet - 1;
 
-            Rigidbody2D instant; 
-            instant = (Rigidbody2D) Instantiate(shot, start.transform.position, start.transform.rotation); 
+            Rigidbody2D instant = Instantiate(shot, start.transform.position, start.transform.rotation); 
             instant.velocity = weapon.transform.right * 25;
             PlayerPrefs.SetInt("CarBullet", bullet);
         }

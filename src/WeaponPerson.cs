@@ -24,8 +24,7 @@ public class WeaponPerson : MonoBehaviour
 
     public void Attack (float side) 
     {
-        Rigidbody2D instant; 
-        instant = (Rigidbody2D) Instantiate(bullet, spawn.transform.position, spawn.transform.rotation); 
+        Rigidbody2D instant = Instantiate(bullet, spawn.transform.position, spawn.transform.rotation); 
         instant.velocity = weapon.transform.right * 25 * side;
 
         AudioSource.PlayClipAtPoint(sound, transform.position);

@@ -34,7 +34,7 @@ public class ZombieSpawn : MonoBehaviour
                 unit = 1;
             }
 
-            GameObject part = Instantiate(zombie[i], spawn[unit].transform.position, spawn[unit].transform.rotation) as GameObject;
+            GameObject part = Instantiate(zombie[i], spawn[unit].transform.position, spawn[unit].transform.rotation);
             part.GetComponent<ZombieScript>().enliven = true;
 
             rate = UnityEngine.Random.Range(6, 12);
