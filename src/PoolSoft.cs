@@ -21,7 +21,7 @@ public class PoolSoft: MonoBehaviour {
 	//===========================================
 	void Start () {
 
-		for(int i = 0;i < 20; i++) {
+		for(int i = 0;i < total; i++) {
 
 			part = Instantiate(pool);
 			part.transform.parent = transform;
