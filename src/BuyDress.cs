@@ -67,9 +67,9 @@ public void Select ()
    }
    else if (_unit == num -1)
      {
-      int _strokeUnit = PlayerPrefs.GetInt("Unit");
+      int sum = PlayerPrefs.GetInt("Unit");
       AudioSource.PlayClipAtPoint(sound, new Vector3(0,0,0));
-      PlayerPrefs.SetInt("Unit", _strokeUnit + price);
+      PlayerPrefs.SetInt("Unit", sum + price);
       PlayerPrefs.SetInt("Dress", num);
       PlayerPrefs.SetInt("Armor", num * armor);
       PlayerPrefs.SetInt("BuyDress", num);

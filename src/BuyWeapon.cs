@@ -70,9 +70,9 @@ public void Select ()
     PlayerPrefs.SetInt(save, num);
    else if (_unit == num -1)
      {
-      int _strokeUnit = PlayerPrefs.GetInt("Unit");
+      int sum = PlayerPrefs.GetInt("Unit");
       AudioSource.PlayClipAtPoint(sound, new Vector3(0,0,0));
-      PlayerPrefs.SetInt("Unit", _strokeUnit + price);
+      PlayerPrefs.SetInt("Unit", sum + price);
       PlayerPrefs.SetInt(_save, num);
       PlayerPrefs.SetInt(save, num);
       close.SetActive(false);

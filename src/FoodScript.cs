@@ -12,8 +12,8 @@ public class FoodScript : MonoBehaviour
 			GetComponent<Collider2D> ().isTrigger = false;
 			GetComponent<Rigidbody2D> ().gravityScale = 1;
 		}
-		ShotWeapon sight = collider.gameObject.GetComponent<ShotWeapon> ();
-		if (sight != null) {
+		ShotWeapon weapon = collider.gameObject.GetComponent<ShotWeapon> ();
+		if (weapon != null) {
 			transform.rotation = Quaternion.Euler (0, 0, Random.Range (-90, 90));
 			GetComponent<SpriteRenderer> ().sortingOrder = 10;
 			gameObject.layer = 10;

@@ -18,9 +18,9 @@ public class HealthScript : MonoBehaviour
 				AudioSource.PlayClipAtPoint (kill, transform.position);
 			}
 			if (prize) {
-				int cool = PlayerPrefs.GetInt ("Stage");
+				int stage = PlayerPrefs.GetInt ("Stage");
 				int unit = PlayerPrefs.GetInt ("Unit");
-				PlayerPrefs.SetInt ("Unit", unit + 50 * cool);
+				PlayerPrefs.SetInt ("Unit", unit + 50 * stage);
 			}
 			if (prefab != null) {
 				Instantiate (prefab, transform.position, transform.rotation);
@@ -44,9 +44,9 @@ public class HealthScript : MonoBehaviour
 		if (shot != null) {
 			Damage (shot.damage);
 		}
-		ShotWeapon sight = collider.gameObject.GetComponent<ShotWeapon>();
-		if (sight != null) {
-			Damage (sight.damage);
+		ShotWeapon weapon = collider.gameObject.GetComponent<ShotWeapon>();
+		if (weapon != null) {
+			Damage (weapon.damage);
 		}
 		if (collider.gameObject.tag == "Car") {
 			Damage (500);

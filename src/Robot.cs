@@ -5,9 +5,9 @@ using UnityEngine;
 public class Robot : MonoBehaviour {
 public int force;
 void Start () {
-int a=PlayerPrefs.GetInt("SetPart0");
-if(a==1)PlayerPrefs.SetInt("CarForce",force);
-else if(a==2)PlayerPrefs.SetInt("CarForce",force*2);
+int set=PlayerPrefs.GetInt("SetPart0");
+if(set==1)PlayerPrefs.SetInt("CarForce",force);
+else if(set==2)PlayerPrefs.SetInt("CarForce",force*2);
 else PlayerPrefs.SetInt("CarForce",0);
 }
 }

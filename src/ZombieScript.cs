@@ -96,10 +96,10 @@ public class ZombieScript : MonoBehaviour
             Damage(shot.damage);
         }
 
-        ShotWeapon shot1 = collider.gameObject.GetComponent<ShotWeapon>(); 
-        if (shot1 != null)
+        ShotWeapon weapon = collider.gameObject.GetComponent<ShotWeapon>(); 
+        if (weapon != null)
         {
-            Damage(shot1.damage);
+            Damage(weapon.damage);
         }
 
         if (collider.gameObject.tag == "Car")
@@ -242,15 +242,15 @@ public class ZombieScript : MonoBehaviour
             if (!car)
             {
                 int stage = PlayerPrefs.GetInt("Stage");
-                int sum1 = PlayerPrefs.GetInt("Unit");
-                PlayerPrefs.SetInt("Unit", stage * money + sum1); //игровая валюта
+                int sum = PlayerPrefs.GetInt("Unit");
+                PlayerPrefs.SetInt("Unit", stage * money + sum); //игровая валюта
             }
 
             else
             {
                 int stage = PlayerPrefs.GetInt("Stage");
-                int sum1 = PlayerPrefs.GetInt("Score");
-                PlayerPrefs.SetInt("Score", stage * money + sum1); //игровая валюта
+                int sum = PlayerPrefs.GetInt("Score");
+                PlayerPrefs.SetInt("Score", stage * money + sum); //игровая валюта
             }
 
             _prefab.transform.position = transform.position;
