@@ -3,7 +3,7 @@ using System.Collections;
 
 public class ParticlesDebris : MonoBehaviour {
 
-	Color isColor;
+	Color color;
 	PoolDebris debris;
 	float scale;
 
@@ -11,7 +11,7 @@ public class ParticlesDebris : MonoBehaviour {
 	void Start () {
 
 		scale = Random.Range(0.2f,0.6f);
-		isColor = GetComponent<SpriteRenderer>().color;
+		color = GetComponent<SpriteRenderer>().color;
 		debris = GetComponentInParent<PoolDebris>();
 	}
 
@@ -24,8 +24,8 @@ public class ParticlesDebris : MonoBehaviour {
 	//=========================================================
 	void Update () {
 
-		isColor.a = Mathf.Clamp(isColor.a - 0.03f,0,1);
-		GetComponent<SpriteRenderer>().color = isColor;
+		color.a = Mathf.Clamp(color.a - 0.03f,0,1);
+		GetComponent<SpriteRenderer>().color = color;
 		transform.localScale = new Vector2(transform.localScale.x + 0.04f, transform.localScale.y + 0.04f);
 	}
 
@@ -35,8 +35,8 @@ public class ParticlesDebris : MonoBehaviour {
 		yield return new WaitForSeconds(0.6f);
 
 		transform.localScale = new Vector2(scale,scale);
-		isColor.a = 1;
-		GetComponent<SpriteRenderer>().color = isColor;
+		color.a = 1;
+		GetComponent<SpriteRenderer>().color = color;
 		debris.Replace(gameObject);
 	}
 }

@@ -17,12 +17,12 @@ public bool gui;
 public string save;
 public int num;
 void OnEnable () {
-if(garage&&gui)StartCoroutine(One());
-else if(garage)StartCoroutine(Two());
+if(garage&&gui)StartCoroutine(ImageUpdate());
+else if(garage)StartCoroutine(SpriteUpdate());
 else
 {int unit=PlayerPrefs.GetInt(save);
 if(unit!=num)gameObject.SetActive(false);}
-}IEnumerator One() {
+}IEnumerator ImageUpdate() {
 while(true)
 {unit=PlayerPrefs.GetInt(save);
 if(unit==num&&!flag)
@@ -32,7 +32,7 @@ else if(unit!=num&&flag)
 {GetComponent<Image>().enabled=false;
 flag=false;}
 yield return new WaitForSeconds(0.2f);}
-}IEnumerator Two() {
+}IEnumerator SpriteUpdate() {
 while(true)
 {unit=PlayerPrefs.GetInt(save);
 if(unit==num&&!flag)

@@ -25,7 +25,7 @@ void OnTriggerEnter2D (Collider2D collider) {
 // the shot early. Hitting a "Subject" spawns debris and the shot keeps flying.
 if(collider.gameObject.tag=="Zombie")
 {AudioSource.PlayClipAtPoint(Manager.knock,transform.position);
-StartCoroutine (Step());}
+StartCoroutine (Bleed());}
 else if(collider.gameObject.tag=="Subject")
 {AudioSource.PlayClipAtPoint(Manager.tree,transform.position);
 debris.Add(transform.position,transform.rotation);}
@@ -34,7 +34,7 @@ IEnumerator Rate() {
 yield return new WaitForSeconds(0.6f);
 GetComponentInParent<Poolbox>().Replace(gameObject);
 }
-IEnumerator Step() {
+IEnumerator Bleed() {
 for(int i=0;i<6;i++)
 {blood.Add(transform.position,transform.rotation);
 yield return new WaitForSeconds(0.01f);}

@@ -15,9 +15,9 @@ hit=Manager.knock;
 void OnTriggerEnter2D (Collider2D collider) {
 if(collider.gameObject.tag=="Heros"||collider.gameObject.tag=="Person")
 {if(PlayerPrefs.GetInt("Music")==1)AudioSource.PlayClipAtPoint(hit,transform.position);
-StartCoroutine (Step1());}
+StartCoroutine (Bleed());}
 }
-IEnumerator Step1() {
+IEnumerator Bleed() {
 for(int i=0;i<6;i++)
 {blood.Add(transform.position,transform.rotation);
 yield return new WaitForSeconds(0.01f);}

@@ -12,29 +12,29 @@ public bool txt;
 void OnEnable () {
 if(!txt)
 {color=GetComponent<SpriteRenderer>().color;
-StartCoroutine(One());}
+StartCoroutine(FadeIn());}
 else
 {color=GetComponent<Text>().color;
-StartCoroutine(Three());}
-}IEnumerator One() {
+StartCoroutine(FadeInText());}
+}IEnumerator FadeIn() {
 while(color.a<1)
 {color.a=Mathf.Clamp(color.a+0.035f,0f,1f);
 gameObject.GetComponent<SpriteRenderer>().color=color;
 yield return new WaitForSeconds(0.04f);}
-StartCoroutine(Two());
-}IEnumerator Two() {
+StartCoroutine(FadeOut());
+}IEnumerator FadeOut() {
 while(color.a>0)
 {color.a=Mathf.Clamp(color.a-0.035f,0f,1f);
 gameObject.GetComponent<SpriteRenderer>().color=color;
 yield return new WaitForSeconds(0.04f);}
 gameObject.SetActive(false);
-}IEnumerator Three() {
+}IEnumerator FadeInText() {
 while(color.a<1)
 {color.a=Mathf.Clamp(color.a+0.035f,0f,1f);
 gameObject.GetComponent<Text>().color=color;
 yield return new WaitForSeconds(0.04f);}
-StartCoroutine(Four());
-}IEnumerator Four() {
+StartCoroutine(FadeOutText());
+}IEnumerator FadeOutText() {
 while(color.a>0)
 {color.a=Mathf.Clamp(color.a-0.035f,0f,1f);
 gameObject.GetComponent<Text>().color=color;
