@@ -4,8 +4,8 @@ using System.Collections;
 public class ParticlesSoft : MonoBehaviour {
 
 	int side;
-	float one;
-	float two;
+	float speedX;
+	float speedY;
 	float gravity;
 	float move;
 	Color color;
@@ -17,8 +17,8 @@ public class ParticlesSoft : MonoBehaviour {
 		gravity = 0.02f;
 		move = 4;
 		color = GetComponent<SpriteRenderer>().color;
-		one = Random.Range(-2f,0.1f);
-		two = Random.Range(0.1f,2f);
+		speedX = Random.Range(-2f,0.1f);
+		speedY = Random.Range(0.1f,2f);
 		set = GetComponentInParent<PoolSoft>();
 
 	}
@@ -36,7 +36,7 @@ public class ParticlesSoft : MonoBehaviour {
 		color.a = Mathf.Clamp (color.a - 0.02f, 0, 1);
 		GetComponent<SpriteRenderer>().color = color;
 		transform.localScale = new Vector2(transform.localScale.x + 0.02f,transform.localScale.y + 0.02f);
-		transform.Translate(one * move * side * Time.deltaTime, (two - gravity) * Time.deltaTime,0);
+		transform.Translate(speedX * move * side * Time.deltaTime, (speedY - gravity) * Time.deltaTime,0);
 		gravity *= 1.2f;
 		move = Mathf.Clamp(move - 0.1f,0,100);
 	}

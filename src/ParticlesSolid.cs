@@ -4,8 +4,8 @@ using System.Collections;
 public class ParticlesSolid : MonoBehaviour {
 
 	int side;
-	float one;
-	float two;
+	float speedX;
+	float speedY;
 	float move;
 	Color color;
 	PoolSolid set;
@@ -15,8 +15,8 @@ public class ParticlesSolid : MonoBehaviour {
 	
 		move = 4;
 		color = GetComponent<SpriteRenderer>().color;
-		one = Random.Range(-2f,0.1f);
-		two = Random.Range(0.1f,2f);
+		speedX = Random.Range(-2f,0.1f);
+		speedY = Random.Range(0.1f,2f);
 		set = GetComponentInParent<PoolSolid>();
 
 	}
@@ -34,7 +34,7 @@ public class ParticlesSolid : MonoBehaviour {
 		color.a = Mathf.Clamp (color.a - 0.025f, 0, 1);
 		GetComponent<SpriteRenderer>().color = color;
 		transform.localScale = new Vector2(transform.localScale.x + 0.02f,transform.localScale.y + 0.02f);
-		transform.Translate(one * move * side * Time.deltaTime, two * Time.deltaTime,0);
+		transform.Translate(speedX * move * side * Time.deltaTime, speedY * Time.deltaTime,0);
 		move = Mathf.Clamp(move - 0.2f,0,100);
 	}
 
